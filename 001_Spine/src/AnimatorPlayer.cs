@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class AnimatorPlayer : MonoBehaviour
+{
+
+    void Run()
+    {
+        AudioManager.PlayStatic("Run");
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AudioClipManager : MonoBehaviour
+{
+    public float volume;
+}

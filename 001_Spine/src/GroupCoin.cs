@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class GroupCoin : MonoBehaviour {
+
+	// Update is called once per frame
+	void Update () {
+		if(transform.position.x < -20) {
+            Destroy(gameObject);
+        }
+	}
+}

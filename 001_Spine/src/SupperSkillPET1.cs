@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class SupperSkillPET1 : MonoBehaviour
+{
+
+	void Start ()
+    {
+		
+	}
+	void Update ()
+    {
+		
+	}
+}
