@@ -42,7 +42,7 @@ namespace UnityEngine
 
         // ---- host side ----
 
-        public static void Reset()
+        public static void Reset(bool keepSavedPrefs = false)
         {
             foreach (GameObject o in objects)
             {
@@ -79,7 +79,7 @@ namespace UnityEngine
             Screen.width = 1920;
             Screen.height = 1080;
             Screen.current = ScreenOrientation.LandscapeLeft;
-            PlayerPrefs.values = new Dictionary<string, object>();
+            PlayerPrefs.values = keepSavedPrefs ? null : new Dictionary<string, object>();
             Random.InitState(0);
             ResetServices();
         }

@@ -4,7 +4,7 @@ using System;
 /// <summary>
 /// The gift's countdown. The target time is saved on the device and compared with the local clock.
 /// </summary>
-public class Gift : MonoBehaviour
+public partial class Gift : MonoBehaviour
 {
     public static Gift instan;
     [SerializeField] bool isTest = false;

@@ -406,6 +406,7 @@ public class MenuManager : MonoBehaviour
      private void OnRewardGift(GameObject button)
     {
         boardGift.SetActive(true);
+        Gift.DisplayTextTimeRemainStatic();
     }   
 
     private void OnBuyAdsComplete(string productID)

@@ -85,7 +85,7 @@ public class SaveData : MonoBehaviour
 
     public static int GetMapIndex()
     {
-        return PlayerPrefs.GetInt("MapIndex");
+        return PlayerPrefs.GetInt("MapIndex", 1);
     }
 
     public static int GetCoin()

@@ -146,6 +146,20 @@ public class UIManager : MonoBehaviour
         {
             BoardAchivement.instance.gameObject.SetActive(false);
         }
+        else if (button.name == "ButtonSaveMe")
+        {
+            if (GameManager.instance.countReborn > 0)
+            {
+                GameManager.instance.countReborn--;
+                button.transform.parent.gameObject.SetActive(false);
+                GameManager.instance.Reborn();
+            }
+        }
+        else if (button.name == "ButtonNoThanks")
+        {
+            button.transform.parent.gameObject.SetActive(false);
+            GameManager.instance.SendMessage("EndGame");
+        }
         
     }
 

@@ -9,7 +9,7 @@ public class MapControlMove : MonoBehaviour
     }
     private void Update()
     {
-        if (GameManager.gameState == State.start)
+        if (GameManager.gameState == GameManager.GameState.play)
         {
             MapMove();
         }

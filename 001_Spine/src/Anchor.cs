@@ -1,0 +1,6 @@
+public enum Anchor
+{
+    Top,
+    Bottom,
+    Middle,
+}

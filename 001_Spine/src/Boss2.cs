@@ -1,0 +1,61 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Boss2 : Enemy
+{
+    public static Boss2 boss2 = null;
+
+    [SerializeField]
+    private GameObject lazer;
+    [SerializeField]
+    private Transform positionLazer;
+    [SerializeField]
+    private Vector3 positionAttack;
+    [SerializeField]
+    private float timeAttack = 2;
+
+    private List<GameObject> listLazer = new List<GameObject>();
+
+    void Awake()
+    {
+        boss2 = this;
+        isBoss = true;
+    }
+
+    public override void Action()
+    {
+        GameManager.instance.WarningBoss();
+        GameManager.instance.isBoss = true;
+        StartCoroutine(Fire());
+    }
+
+    private IEnumerator Fire()
+    {
+        while (transform.position != positionAttack)
+        {
+            transform.position = Vector3.MoveTowards(transform.position, positionAttack, Time.deltaTime * 5);
+            yield return null;
+        }
+        while (!die)
+        {
+            yield return new WaitForSeconds(timeAttack);
+            if (!die)
+            {
+                Attack(GameManager.instance.player);
+                GameObject skill = MyLib.PullingObject(listLazer, lazer);
+                skill.transform.position = positionLazer.position;
+                SkillLazerBoss2 skillLazer = skill.GetComponent<SkillLazerBoss2>();
+                skillLazer.SetProperties(this);
+                Vector3 direction = GameManager.instance.player.transform.position - skill.transform.position;
+                skillLazer.Fire(Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg + 180);
+            }
+        }
+    }
+
+    public override void Die()
+    {
+        base.Die();
+        GameManager.instance.AfterKillBoss();
+    }
+}

@@ -1,0 +1,4 @@
+public interface Charactor
+{
+    void Hit(float loss);
+}

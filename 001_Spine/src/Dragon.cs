@@ -1,0 +1,58 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class Dragon : Enemy
+{
+    public static Dragon dragon = null;
+
+    [SerializeField]
+    private GameObject fire;
+    [SerializeField]
+    private Transform positionFire;
+    [SerializeField]
+    private Vector3 positionAttack;
+    [SerializeField]
+    private float timeAttack = 3;
+
+    private List<GameObject> listFire = new List<GameObject>();
+
+    void Awake()
+    {
+        dragon = this;
+        isBoss = true;
+    }
+
+    public override void Action()
+    {
+        GameManager.instance.WarningBoss();
+        GameManager.instance.isBoss = true;
+        StartCoroutine(Fire());
+    }
+
+    private IEnumerator Fire()
+    {
+        while (transform.position != positionAttack)
+        {
+            transform.position = Vector3.MoveTowards(transform.position, positionAttack, Time.deltaTime * 5);
+            yield return null;
+        }
+        while (!die)
+        {
+            yield return new WaitForSeconds(timeAttack);
+            if (!die)
+            {
+                Attack(GameManager.instance.player);
+                GameObject skill = MyLib.PullingObject(listFire, fire);
+                skill.transform.position = positionFire.position;
+                skill.GetComponent<SkillDragon>().damage = damage;
+            }
+        }
+    }
+
+    public override void Die()
+    {
+        base.Die();
+        GameManager.instance.AfterKillBoss();
+    }
+}

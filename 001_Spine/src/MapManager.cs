@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MapManager : MonoBehaviour
+{
+    public int mapIndex;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface SkillPET
+{
+    void AttackEnemy(GameObject target);
+}

@@ -1,0 +1,5 @@
+public enum TypeMove
+{
+    Free,
+    FollowTarget,
+}
