@@ -39,6 +39,7 @@ namespace UnityEngine
         public static string scene { get; private set; }
 
         public static IEnumerable<GameObject> Objects => objects.Where(o => !o.destroyed).ToList();
+        public static IEnumerable<KeyValuePair<string, object>> Prefs => PlayerPrefs.Values.OrderBy(kv => kv.Key, StringComparer.Ordinal).ToList();
 
         // ---- host side ----
 
