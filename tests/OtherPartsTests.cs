@@ -1,0 +1,141 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Facebook.Unity.Example;
+using Spine.Unity.Examples;
+using UnityEngine;
+using Xunit;
+using static Build;
+
+/// <summary>The parts the engine starts or other code calls: each test builds its few objects as a scene.</summary>
+public class OtherPartsTests : HostTest
+{
+    static readonly Color Choose = new Color(1f, 1f, 0f), Default = new Color(0.5f, 0.5f, 0.5f);
+
+    /// <summary>A fresh engine with the game's scenes and a "Parts" scene from the builder, loaded and run a frame.</summary>
+    static void Scene(Action build)
+    {
+        Engine.Reset();
+        Scenes.Register();
+        Engine.RegisterScene("Parts", build);
+        Engine.LoadScene("Parts");
+        Host.Wait(0f);
+    }
+
+    static GameObject Cam(float x = 0f, float y = 0f) => Build.Obj("Main Camera", null, x, y, -10f).Add<Camera>().gameObject;
+
+    static void OldShop()
+    {
+        GameObject cam = Cam();
+        GameObject shop = Build.Obj("ShopOld");
+        GameObject hero = Build.Obj("BoxHero", shop), pet = Build.Obj("BoxPet", shop, 0f, 0f, 0f, false);
+        GameObject area = Button("ScrollArea", shop, 0f, -1f, 8f, 5f);
+        GameObject scroll = Build.Obj("ScrollView", shop);
+        scroll.Add<ScrollViewVertical>(("boxColider", area), ("cameraControl", cam), ("view", hero), ("friction", 0.1f),
+            ("forceLimit", 20f), ("yMin", -6f), ("yMax", 1f));
+        GameObject[] tabs = { Button("TabHero", shop, -4f, 3f, 2f, 1f), Button("TabPet", shop, 0f, 3f, 2f, 1f) };
+        foreach (GameObject tab in tabs)
+        {
+            tab.tag = "ButtonChange";
+            tab.Add<shopOld.LableManager>(("boxItems", tab.name == "TabHero" ? hero : pet), ("nameMesh", Build.Text("Name", tab)));
+        }
+        tabs[0].GetComponentInChildren<TextMesh>().color = Choose;
+        Button("ButtonBack", shop, 6f, 3f).tag = "Button";
+        shop.Add<shopOld.ShopManager>(("scrollView", scroll), ("choose", Build.Obj("Choose", shop, -4f, 3f, -1f)), ("buttonDefault", tabs[0]),
+            ("colorChoose", Choose), ("colorDefault", Default));
+    }
+
+    [Fact]
+    public void J24_OldShopOpensSwitchesTabsScrollsAndGoesBack()
+    {
+        Scene(OldShop);
+        Assert.False(Active("ShopOld"));
+        shopOld.ShopManager.instance.OpenShop();
+        Do("click TabPet");
+        Assert.True(Active("BoxPet"));
+        Assert.False(Active("BoxHero"));
+        Do("drag ScrollArea 0 2", "wait 0.5");
+        Assert.Equal(-3f, Obj("BoxPet").transform.localPosition.y, 2);
+        Do("click ButtonBack", "wait 0.1");
+        Assert.Empty(Engine.errors);
+        Assert.Equal("Menu", Engine.scene);
+    }
+
+    [Fact]
+    public void OldShop_CurrentTabDoesNothingANewTabRecoloursBothAndMovesTheHighlight()
+    {
+        Scene(OldShop);
+        shopOld.ShopManager.instance.OpenShop();
+        Do("click TabHero");
+        Assert.Equal(Choose, Obj("TabHero/Name").GetComponent<TextMesh>().color);
+        Assert.Equal(new Vector3(-4f, 3f, -1f), Obj("Choose").transform.position);
+        Do("click TabPet");
+        Assert.Equal(Default, Obj("TabHero/Name").GetComponent<TextMesh>().color);
+        Assert.Equal(Choose, Obj("TabPet/Name").GetComponent<TextMesh>().color);
+        Assert.Equal(new Vector3(0f, 3f, -1f), Obj("Choose").transform.position);
+    }
+
+    [Theory]
+    [InlineData(8f, 1f)]
+    [InlineData(-6f, -6f)]
+    public void OldShop_ScrollSpringsBackPastItsLimits(float drag, float limit)
+    {
+        Scene(OldShop);
+        shopOld.ShopManager.instance.OpenShop();
+        Do("wait 0.1", $"drag ScrollArea 0 {drag}");
+        Assert.NotEqual(limit, Obj("BoxHero").transform.localPosition.y, 2);
+        Do("wait 2");
+        Assert.Equal(limit, Obj("BoxHero").transform.localPosition.y, 3);
+    }
+
+    // ---- cool-down overlay ----
+
+    static readonly Color Blue = new Color(0f, 0f, 1f), Red = new Color(1f, 0f, 0f, 0.5f), Blended = new Color(0.5f, 0f, 0.5f);
+
+    static CoolDownEffect Overlay(float progress)
+    {
+        Texture2D tex = new Texture2D(4, 4);
+        for (int i = 0; i < 16; i++) tex.SetPixel(i % 4, i / 4, Blue);
+        CoolDownEffect effect = null;
+        Scene(() => effect = Build.Obj("CoolDown").Add<CoolDownEffect>(("tex", tex), ("progress", progress), ("color", Red)));
+        return effect;
+    }
+
+    static Texture2D Shown(CoolDownEffect effect) => (Texture2D)typeof(CoolDownEffect).GetField("progTex", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(effect);
+
+    [Fact]
+    public void J25_CoolDownOverlayFollowsProgress()
+    {
+        CoolDownEffect effect = Overlay(0.5f);
+        Assert.Equal(Blended, Shown(effect).GetPixel(3, 3));
+        Assert.Equal(Blue, Shown(effect).GetPixel(1, 3));
+        effect.progress = 1f;
+        Host.Wait(0f);
+        Assert.Equal(Blended, Shown(effect).GetPixel(1, 3));
+        Assert.Empty(Engine.errors);
+    }
+
+    [Theory]
+    [InlineData(0.1f, 0)]
+    [InlineData(0.2f, 1)]
+    [InlineData(0.5f, 2)]
+    [InlineData(0.9f, 4)]
+    public void Overlay_BlendsOnlyPixelsInsideTheProgressAngle(float progress, int blended)
+    {
+        Texture2D tex = Overlay(0f).ProgressUpdate(progress, Red);
+        // Corners at 45, 135, 225 and 315 degrees clockwise from the top.
+        Color[] corners = { tex.GetPixel(3, 3), tex.GetPixel(3, 1), tex.GetPixel(1, 1), tex.GetPixel(1, 3) };
+        Assert.Equal(Enumerable.Repeat(Blended, blended).Concat(Enumerable.Repeat(Blue, 4 - blended)), corners);
+    }
+
+    [Fact]
+    public void Overlay_IsNotRebuiltWhileProgressStays()
+    {
+        CoolDownEffect effect = Overlay(0.3f);
+        Texture2D shown = Shown(effect);
+        Host.Wait(0.5f);
+        Assert.Same(shown, Shown(effect));
+    }
+}
