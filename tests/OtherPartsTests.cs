@@ -138,4 +138,91 @@ public class OtherPartsTests : HostTest
         Host.Wait(0.5f);
         Assert.Same(shown, Shown(effect));
     }
+
+    // ---- paths ----
+
+    static readonly Vector3[] Arch = { new Vector3(0f, 0f, 0.5f), new Vector3(2f, 1f, 0.5f), new Vector3(4f, 0f, 0.5f) };
+
+    static RoundController Paths(bool racing, float smoot, int variants, params Vector3[][] paths)
+    {
+        GameObject round = Build.Obj("Round");
+        foreach (Vector3[] path in paths)
+        {
+            GameObject p = Build.Obj("Path", round);
+            foreach (Vector3 point in path) Build.Obj("Point", p, point.x, point.y, point.z);
+            p.Add<DrawPath>();
+        }
+        return round.Add<RoundController>(("isMoveRacing", racing), ("numberRoadRandom", variants), ("epsilon", 0.3f), ("smootPoitMove", smoot));
+    }
+
+    [Fact]
+    public void J26_AnObjectMovesAlongAPathScaledAndTintedByDepth()
+    {
+        ObjMove bat = null;
+        Scene(() =>
+        {
+            Paths(false, 0.1f, 0, Arch);
+            GameObject b = Build.Obj("Bat");
+            Build.Obj("Body", b).Add<SpriteRenderer>();
+            bat = b.Add<ObjMove>(("speedRotate", 8f));
+        });
+        bat.Move(0, 1f, 0, false);
+        Host.Wait(6f);
+        Assert.Equal(Arch[2], bat.transform.position);
+        Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), bat.transform.localScale);
+        Assert.Equal(new Color(1f, 1f, 1f, 3f), Obj("Body").GetComponent<SpriteRenderer>().color);
+        bat.SetSpeed(2f);
+        Host.Wait(0.5f);
+        float x = bat.transform.position.x;
+        Assert.True(x < 2f);
+        bat.SetSpeed(0f);
+        Host.Wait(0.5f);
+        Assert.Equal(x, bat.transform.position.x);
+    }
+
+    [Fact]
+    public void Paths_CurvePassesThroughItsPointsAndAClosedPathLoops()
+    {
+        Vector3[] square = { Vector3.zero, new Vector3(2f, 0f), new Vector3(2f, 2f), new Vector3(0f, 2f), Vector3.zero };
+        RoundController round = null;
+        Scene(() => round = Paths(false, 0.1f, 0, Arch, square));
+        List<Vector3> arch = round.GetPointOnRoad(0);
+        Assert.All(Arch, p => Assert.Contains(arch, q => q == p));
+        List<float> loop = round.GetRotateZ(1);
+        // Closed, it leaves and comes back along the same tangent (from the last corner to the first), not along its sides.
+        Assert.InRange(loop[0], -55f, -35f);
+        Assert.InRange(loop[loop.Count - 1], -55f, -35f);
+        Assert.Equal(Vector3.zero, round.GetPointOnRoad(1).Last());
+    }
+
+    [Fact]
+    public void Paths_FewerThanTwoPointsGetTwoVariantsStayWithinEpsilonAndNoPathGivesNothing()
+    {
+        RoundController round = null;
+        Scene(() => round = Paths(false, 0.1f, 2, Arch, new Vector3[0]));
+        Transform[] paths = Enumerable.Range(0, 4).Select(i => round.transform.GetChild(i)).ToArray();
+        Assert.Equal(new[] { "Point1", "Point2" }, new[] { paths[1].GetChild(0).name, paths[1].GetChild(1).name });
+        foreach (Transform variant in paths.Skip(2))
+        {
+            for (int i = 0; i < 3; i++)
+            {
+                Vector3 d = variant.GetChild(i).position - paths[0].GetChild(i).position;
+                Assert.True(Mathf.Abs(d.x) <= 0.3f && Mathf.Abs(d.y) <= 0.3f && d.z == 0f);
+            }
+        }
+        Assert.NotEmpty(round.GetPointOnRoad(3));
+        Assert.Empty(round.GetPointOnRoad(4));
+        Assert.Empty(round.GetRotateZ(4));
+    }
+
+    [Theory]
+    [InlineData(false, 120)]
+    [InlineData(true, 240)]
+    public void Paths_PlainStepsBySizeRacingByCountPerSection(bool racing, int points)
+    {
+        RoundController round = null;
+        Scene(() => round = Paths(racing, 0.05f, 0, new[] { Vector3.zero, new Vector3(4f, 0f) }));
+        // 40 sections of 0.1: plain steps of 0.05 (2 a section), racing 0.05 x 100 = 5 a section; each section adds its start.
+        Assert.Equal(points, round.GetPointOnRoad(0).Count);
+    }
 }
