@@ -225,4 +225,63 @@ public class OtherPartsTests : HostTest
         // 40 sections of 0.1: plain steps of 0.05 (2 a section), racing 0.05 x 100 = 5 a section; each section adds its start.
         Assert.Equal(points, round.GetPointOnRoad(0).Count);
     }
+
+    // ---- projectiles ----
+
+    [Fact]
+    public void J27_AStoneAndAnArrowFlyOnTheirArcs()
+    {
+        PhysicProperties stone = null;
+        SkillEnemy7 arrow = null;
+        Scene(() =>
+        {
+            stone = Build.Obj("Stone").Add<PhysicProperties>(("mass", 1f), ("gravityScale", 1f), ("timeScale", 1f));
+            arrow = Build.Obj("Arrow").Add<SkillEnemy7>();
+        });
+        stone.AddForce(new Vector3(3f, 3f));
+        arrow.MoveArrow(Build.Obj("Archer", null, 1f, 2f), 45f, 10f, 1f, 1f);
+        Host.Wait(0.3f);
+        Assert.True(stone.transform.position.y > 0.5f && arrow.transform.position.y > 3f);
+        Assert.InRange(arrow.transform.eulerAngles.z, 10f, 45f);
+        Host.Wait(1.2f);
+        Assert.True(stone.transform.position.y < 0f && arrow.transform.position.y < 3f);
+        Assert.InRange(arrow.transform.eulerAngles.z, 270f, 350f);
+    }
+
+    [Theory]
+    [InlineData(1f, 1f)]
+    [InlineData(2f, 0.5f)]
+    public void Projectiles_ArcHeightAndRangeComeFromForceMassAndGravity(float mass, float gravity)
+    {
+        PhysicProperties stone = null;
+        Scene(() => stone = Build.Obj("Stone").Add<PhysicProperties>(("mass", mass), ("gravityScale", gravity), ("timeScale", 1f)));
+        stone.AddForce(new Vector3(3f, 3f));
+        // v0^2 = 2 |F|^2 / m at 45 degrees: height v0^2 / (4 g), range v0^2 / g.
+        float v2 = 2f * 18f / mass, g = 9.8f * gravity, top = 0f;
+        Vector3 pos = Vector3.zero;
+        while (pos.y >= 0f && Time.time < 10f)
+        {
+            Host.Wait(0f);
+            pos = stone.transform.position;
+            top = Mathf.Max(top, pos.y);
+        }
+        Assert.Equal(v2 / (4f * g), top, 1);
+        Assert.InRange(pos.x, v2 / g - 0.01f, v2 / g + Mathf.Sqrt(v2 / 2f) / 60f);
+    }
+
+    [Fact]
+    public void Projectiles_TheArrowPointsAlongItsLastStep()
+    {
+        SkillEnemy7 arrow = null;
+        Scene(() => arrow = Build.Obj("Arrow").Add<SkillEnemy7>());
+        arrow.MoveArrow(arrow.gameObject, 60f, 8f, 1f, 1f);
+        Vector3 old = arrow.transform.position;
+        for (int i = 0; i < 90; i++)
+        {
+            Host.Wait(0f);
+            Vector3 step = arrow.transform.position - old;
+            old = arrow.transform.position;
+            Assert.Equal(0f, (arrow.transform.eulerAngles.z - Mathf.Atan2(step.y, step.x) * Mathf.Rad2Deg + 540f) % 360f - 180f, 2);
+        }
+    }
 }
