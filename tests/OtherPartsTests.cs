@@ -284,4 +284,58 @@ public class OtherPartsTests : HostTest
             Assert.Equal(0f, (arrow.transform.eulerAngles.z - Mathf.Atan2(step.y, step.x) * Mathf.Rad2Deg + 540f) % 360f - 180f, 2);
         }
     }
+
+    // ---- screenshot, Facebook pay sample ----
+
+    [Fact]
+    public void J28_ScreenshotIsSavedAndFlashedOneAtATime()
+    {
+        Scene(() => Cam(3f, 2f));
+        Engine.SetScreen(32, 18);
+        string file = Application.streamingAssetsPath + "/screenShort.png";
+        File.Delete(file);
+        TakeScreenShort.Take(Color.white, 0.5f);
+        TakeScreenShort.Take(Color.white, 0.5f);
+        Host.Wait(0f);
+        Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(file).Take(4));
+        Assert.Single(Engine.Objects, o => o.name == "Take Photo");
+        Assert.Equal(new Vector3(3f, 2f, 10f), Obj("Take Photo").transform.position);
+        Assert.Equal(100, Obj("Take Photo").GetComponent<SpriteRenderer>().sortingOrder);
+        Host.Wait(0.6f);
+        Assert.False(Active("Take Photo"));
+        TakeScreenShort.Take(Color.white, 0.5f);
+        Host.Wait(0f);
+        Assert.True(Active("Take Photo"));
+    }
+
+    static MenuBase PaySample()
+    {
+        MenuBase pay = null;
+        Scene(() => pay = (MenuBase)Build.Obj("Pay").AddComponent(typeof(GameManager).Assembly.GetType("Facebook.Unity.Example.Pay")));
+        return pay;
+    }
+
+    [Fact]
+    public void J29_TypedProductIsSentToPayAndTheUnpaidResultShown()
+    {
+        MenuBase pay = PaySample();
+        Engine.typedText = "coins100";
+        Host.Wait(0f);
+        Engine.pressedButton = "Call Pay";
+        Host.Wait(0f);
+        Assert.StartsWith("Cancelled Response", pay.LastResponse);
+        Assert.Contains("\"product\":\"coins100\",\"action\":\"purchaseitem\",\"quantity\":1", pay.LastResponse);
+    }
+
+    [Fact]
+    public void PaySample_AnEmptyProductStillCallsPayAndNothingHappensUntilPressed()
+    {
+        MenuBase pay = PaySample();
+        Host.Wait(0.5f);
+        Assert.Equal("", pay.LastResponse);
+        Engine.pressedButton = "Call Pay";
+        Host.Wait(0f);
+        Assert.Contains("\"product\":\"\"", pay.LastResponse);
+        Assert.True(Logged("Cancelled Response"));
+    }
 }
