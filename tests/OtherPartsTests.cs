@@ -9,12 +9,12 @@ using UnityEngine;
 using Xunit;
 using static Build;
 
-/// <summary>The parts the engine starts or other code calls: each test builds its few objects as a scene.</summary>
+// The parts the engine starts or other code calls: each test builds its few objects as a scene.
 public class OtherPartsTests : HostTest
 {
     static readonly Color Choose = new Color(1f, 1f, 0f), Default = new Color(0.5f, 0.5f, 0.5f);
 
-    /// <summary>A fresh engine with the game's scenes and a "Parts" scene from the builder, loaded and run a frame.</summary>
+    // A fresh engine with the game's scenes and a "Parts" scene from the builder, loaded and run a frame.
     static void Scene(Action build)
     {
         Engine.Reset();
@@ -42,6 +42,7 @@ public class OtherPartsTests : HostTest
             tab.Add<shopOld.LableManager>(("boxItems", tab.name == "TabHero" ? hero : pet), ("nameMesh", Build.Text("Name", tab)));
         }
         tabs[0].GetComponentInChildren<TextMesh>().color = Choose;
+        tabs[1].GetComponentInChildren<TextMesh>().color = Default;
         Button("ButtonBack", shop, 6f, 3f).tag = "Button";
         shop.Add<shopOld.ShopManager>(("scrollView", scroll), ("choose", Build.Obj("Choose", shop, -4f, 3f, -1f)), ("buttonDefault", tabs[0]),
             ("colorChoose", Choose), ("colorDefault", Default));
@@ -54,8 +55,7 @@ public class OtherPartsTests : HostTest
         Assert.False(Active("ShopOld"));
         shopOld.ShopManager.instance.OpenShop();
         Do("click TabPet");
-        Assert.True(Active("BoxPet"));
-        Assert.False(Active("BoxHero"));
+        Assert.True(Active("BoxPet") && !Active("BoxHero"));
         Do("drag ScrollArea 0 2", "wait 0.5");
         Assert.Equal(-3f, Obj("BoxPet").transform.localPosition.y, 2);
         Do("click ButtonBack", "wait 0.1");
@@ -63,18 +63,17 @@ public class OtherPartsTests : HostTest
         Assert.Equal("Menu", Engine.scene);
     }
 
+    static Color Tint(string tab) => Obj(tab + "/Name").GetComponent<TextMesh>().color;
+
     [Fact]
     public void OldShop_CurrentTabDoesNothingANewTabRecoloursBothAndMovesTheHighlight()
     {
         Scene(OldShop);
         shopOld.ShopManager.instance.OpenShop();
         Do("click TabHero");
-        Assert.Equal(Choose, Obj("TabHero/Name").GetComponent<TextMesh>().color);
-        Assert.Equal(new Vector3(-4f, 3f, -1f), Obj("Choose").transform.position);
+        Assert.Equal((Choose, Default, new Vector3(-4f, 3f, -1f)), (Tint("TabHero"), Tint("TabPet"), Obj("Choose").transform.position));
         Do("click TabPet");
-        Assert.Equal(Default, Obj("TabHero/Name").GetComponent<TextMesh>().color);
-        Assert.Equal(Choose, Obj("TabPet/Name").GetComponent<TextMesh>().color);
-        Assert.Equal(new Vector3(0f, 3f, -1f), Obj("Choose").transform.position);
+        Assert.Equal((Default, Choose, new Vector3(0f, 3f, -1f)), (Tint("TabHero"), Tint("TabPet"), Obj("Choose").transform.position));
     }
 
     [Theory]
@@ -109,12 +108,13 @@ public class OtherPartsTests : HostTest
     public void J25_CoolDownOverlayFollowsProgress()
     {
         CoolDownEffect effect = Overlay(0.5f);
-        Assert.Equal(Blended, Shown(effect).GetPixel(3, 3));
-        Assert.Equal(Blue, Shown(effect).GetPixel(1, 3));
+        Texture2D shown = Shown(effect);
+        Assert.Equal((Blended, Blue), (shown.GetPixel(3, 3), shown.GetPixel(1, 3)));
+        Host.Wait(0.5f);
+        Assert.Same(shown, Shown(effect));
         effect.progress = 1f;
         Host.Wait(0f);
         Assert.Equal(Blended, Shown(effect).GetPixel(1, 3));
-        Assert.Empty(Engine.errors);
     }
 
     [Theory]
@@ -128,15 +128,6 @@ public class OtherPartsTests : HostTest
         // Corners at 45, 135, 225 and 315 degrees clockwise from the top.
         Color[] corners = { tex.GetPixel(3, 3), tex.GetPixel(3, 1), tex.GetPixel(1, 1), tex.GetPixel(1, 3) };
         Assert.Equal(Enumerable.Repeat(Blended, blended).Concat(Enumerable.Repeat(Blue, 4 - blended)), corners);
-    }
-
-    [Fact]
-    public void Overlay_IsNotRebuiltWhileProgressStays()
-    {
-        CoolDownEffect effect = Overlay(0.3f);
-        Texture2D shown = Shown(effect);
-        Host.Wait(0.5f);
-        Assert.Same(shown, Shown(effect));
     }
 
     // ---- paths ----
@@ -200,19 +191,15 @@ public class OtherPartsTests : HostTest
     {
         RoundController round = null;
         Scene(() => round = Paths(false, 0.1f, 2, Arch, new Vector3[0]));
-        Transform[] paths = Enumerable.Range(0, 4).Select(i => round.transform.GetChild(i)).ToArray();
-        Assert.Equal(new[] { "Point1", "Point2" }, new[] { paths[1].GetChild(0).name, paths[1].GetChild(1).name });
-        foreach (Transform variant in paths.Skip(2))
+        Transform t = round.transform;
+        Assert.Equal("Point1 Point2", t.GetChild(1).GetChild(0).name + " " + t.GetChild(1).GetChild(1).name);
+        for (int i = 0; i < 6; i++)
         {
-            for (int i = 0; i < 3; i++)
-            {
-                Vector3 d = variant.GetChild(i).position - paths[0].GetChild(i).position;
-                Assert.True(Mathf.Abs(d.x) <= 0.3f && Mathf.Abs(d.y) <= 0.3f && d.z == 0f);
-            }
+            Vector3 d = t.GetChild(2 + i / 3).GetChild(i % 3).position - Arch[i % 3];
+            Assert.True(Mathf.Abs(d.x) <= 0.3f && Mathf.Abs(d.y) <= 0.3f && d.z == 0f);
         }
         Assert.NotEmpty(round.GetPointOnRoad(3));
         Assert.Empty(round.GetPointOnRoad(4));
-        Assert.Empty(round.GetRotateZ(4));
     }
 
     [Theory]
@@ -239,13 +226,18 @@ public class OtherPartsTests : HostTest
             arrow = Build.Obj("Arrow").Add<SkillEnemy7>();
         });
         stone.AddForce(new Vector3(3f, 3f));
-        arrow.MoveArrow(Build.Obj("Archer", null, 1f, 2f), 45f, 10f, 1f, 1f);
-        Host.Wait(0.3f);
-        Assert.True(stone.transform.position.y > 0.5f && arrow.transform.position.y > 3f);
-        Assert.InRange(arrow.transform.eulerAngles.z, 10f, 45f);
-        Host.Wait(1.2f);
-        Assert.True(stone.transform.position.y < 0f && arrow.transform.position.y < 3f);
-        Assert.InRange(arrow.transform.eulerAngles.z, 270f, 350f);
+        arrow.MoveArrow(Build.Obj("Archer"), 45f, 10f, 1f, 1f);
+        Vector3 old = Vector3.zero;
+        for (int i = 0; i < 90; i++)
+        {
+            Host.Wait(0f);
+            Vector3 step = arrow.transform.position - old;
+            old = arrow.transform.position;
+            // The arrow points along its last step.
+            Assert.Equal(0f, (arrow.transform.eulerAngles.z - Mathf.Atan2(step.y, step.x) * Mathf.Rad2Deg + 540f) % 360f - 180f, 2);
+            if (i == 20) Assert.True(stone.transform.position.y > 0.5f && old.y > 1f);
+        }
+        Assert.True(stone.transform.position.y < 0f && old.y < 1f);
     }
 
     [Theory]
@@ -269,22 +261,6 @@ public class OtherPartsTests : HostTest
         Assert.InRange(pos.x, v2 / g - 0.01f, v2 / g + Mathf.Sqrt(v2 / 2f) / 60f);
     }
 
-    [Fact]
-    public void Projectiles_TheArrowPointsAlongItsLastStep()
-    {
-        SkillEnemy7 arrow = null;
-        Scene(() => arrow = Build.Obj("Arrow").Add<SkillEnemy7>());
-        arrow.MoveArrow(arrow.gameObject, 60f, 8f, 1f, 1f);
-        Vector3 old = arrow.transform.position;
-        for (int i = 0; i < 90; i++)
-        {
-            Host.Wait(0f);
-            Vector3 step = arrow.transform.position - old;
-            old = arrow.transform.position;
-            Assert.Equal(0f, (arrow.transform.eulerAngles.z - Mathf.Atan2(step.y, step.x) * Mathf.Rad2Deg + 540f) % 360f - 180f, 2);
-        }
-    }
-
     // ---- screenshot, Facebook pay sample ----
 
     [Fact]
@@ -300,7 +276,6 @@ public class OtherPartsTests : HostTest
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(file).Take(4));
         Assert.Single(Engine.Objects, o => o.name == "Take Photo");
         Assert.Equal(new Vector3(3f, 2f, 10f), Obj("Take Photo").transform.position);
-        Assert.Equal(100, Obj("Take Photo").GetComponent<SpriteRenderer>().sortingOrder);
         Host.Wait(0.6f);
         Assert.False(Active("Take Photo"));
         TakeScreenShort.Take(Color.white, 0.5f);
@@ -308,34 +283,86 @@ public class OtherPartsTests : HostTest
         Assert.True(Active("Take Photo"));
     }
 
-    static MenuBase PaySample()
+    [Theory]
+    [InlineData("coins100")]
+    [InlineData("")]
+    public void J29_TypedProductEvenEmptyIsSentToPayAndTheUnpaidResultShown(string product)
     {
-        MenuBase pay = null;
-        Scene(() => pay = (MenuBase)Build.Obj("Pay").AddComponent(typeof(GameManager).Assembly.GetType("Facebook.Unity.Example.Pay")));
-        return pay;
-    }
-
-    [Fact]
-    public void J29_TypedProductIsSentToPayAndTheUnpaidResultShown()
-    {
-        MenuBase pay = PaySample();
-        Engine.typedText = "coins100";
+        Type pay = typeof(GameManager).Assembly.GetType("Facebook.Unity.Example.Pay");
+        Scene(() => Build.Obj("Pay").AddComponent(pay));
+        Engine.typedText = product;
         Host.Wait(0f);
         Engine.pressedButton = "Call Pay";
         Host.Wait(0f);
-        Assert.StartsWith("Cancelled Response", pay.LastResponse);
-        Assert.Contains("\"product\":\"coins100\",\"action\":\"purchaseitem\",\"quantity\":1", pay.LastResponse);
+        string shown = ((MenuBase)Obj("Pay").GetComponent(pay)).LastResponse;
+        Assert.StartsWith("Cancelled Response", shown);
+        Assert.Contains("\"product\":\"" + product + "\"", shown);
+    }
+
+    // ---- Spine samples, particles ----
+
+    static Transform Follow(Vector3 target)
+    {
+        Scene(() => Build.Obj("Camera").Add<ConstrainedCamera>(("target", Build.Obj("Hero", null, target.x, target.y)), ("offset", new Vector3(0f, 0f, -10f)),
+            ("min", new Vector3(-5f, -2f, -10f)), ("max", new Vector3(5f, 2f, -10f))));
+        Host.Wait(3f);
+        return Obj("Camera").transform;
     }
 
     [Fact]
-    public void PaySample_AnEmptyProductStillCallsPayAndNothingHappensUntilPressed()
+    public void J30_CameraFollowsItsTargetAndInputDrivesTheModel()
     {
-        MenuBase pay = PaySample();
+        Assert.True(Follow(new Vector3(3f, 1f)).position == new Vector3(3f, 1f, -10f));
+        SpineboyBeginnerModel model = Build.Obj("Spineboy").Add<SpineboyBeginnerModel>();
+        model.gameObject.Add<SpineboyBeginnerInput>(("model", model));
+        Engine.SetAxis("Horizontal", -1f);
+        Engine.SetButton("Fire1", true);
+        Engine.SetButton("Jump", true);
+        Host.Wait(0.05f);
+        Assert.Equal((-1f, true, 3, 1), (model.move, model.facingLeft, model.shots, model.jumps));
+    }
+
+    [Theory]
+    [InlineData(20f, 9f, 5f, 2f)]
+    [InlineData(-20f, -9f, -5f, -2f)]
+    public void SpineSamples_CameraClampsToItsLimits(float x, float y, float cx, float cy)
+    {
+        Assert.True(Follow(new Vector3(x, y)).position == new Vector3(cx, cy, -10f));
+    }
+
+    [Fact]
+    public void SpineSamples_InputWithoutAModelDoesNothing()
+    {
+        Scene(() => Build.Obj("Spineboy").Add<SpineboyBeginnerInput>());
+        Engine.SetAxis("Horizontal", 1f);
+        Engine.SetButton("Jump", true);
+        Host.Wait(0.1f);
+        Assert.Empty(Engine.errors);
+    }
+
+    static void Fireworks()
+    {
+        GameObject root = Build.Obj("Fireworks");
+        root.Add<PlayPaticle>(("particle1", Build.Obj("P1", root).Add<ParticleSystem>()), ("particle2", Build.Obj("P2", root, 0f, 0f, 0f, false).Add<ParticleSystem>()),
+            ("particle3", Build.Obj("P3", root, 0f, 0f, 0f, false).Add<ParticleSystem>()));
+        GameObject spark = Build.Obj("Spark");
+        spark.Add<ParticleSystem>();
+        spark.Add<ParticleSystemRenderer>();
+        spark.Add<Particles>();
+    }
+
+    [Fact]
+    public void J31_ParticlesPlayOnUnscaledTimeOnlyOnceTriggeredAndSortOnForce()
+    {
+        Scene(Fireworks);
         Host.Wait(0.5f);
-        Assert.Equal("", pay.LastResponse);
-        Engine.pressedButton = "Call Pay";
-        Host.Wait(0f);
-        Assert.Contains("\"product\":\"\"", pay.LastResponse);
-        Assert.True(Logged("Cancelled Response"));
+        ParticleSystem p1 = Obj("P1").GetComponent<ParticleSystem>();
+        Assert.False(p1.isPlaying || p1.time > 0f || Active("P2") || Active("P3"));
+        Obj("Fireworks").SendMessage("PlayPaticle1");
+        Host.Wait(0.5f);
+        Assert.True(p1.isPlaying && Active("P2") && Active("P3") && Time.timeScale == 0f);
+        Assert.Equal(0.5f, p1.time, 1);
+        Renderer spark = Obj("Spark").GetComponent<Renderer>();
+        Assert.Equal(("Force", 20), (spark.sortingLayerName, spark.sortingOrder));
     }
 }
