@@ -1120,9 +1120,9 @@ public class GameManager : MonoBehaviour {
         SaveData.SaveAchivement(2, indexAchivement);
 
         //best - achivement
-        SaveData.SaveAchivement(3, instance.countKillEnemy);
-        SaveData.SaveAchivement(4, instance.countScore);
-        SaveData.SaveAchivement(5, instance.countKillBoss);
+        SaveData.SaveAchivement(3, Mathf.Max(SaveData.GetAchivement(3), instance.countKillEnemy));
+        SaveData.SaveAchivement(4, Mathf.Max(SaveData.GetAchivement(4), instance.countScore));
+        SaveData.SaveAchivement(5, Mathf.Max(SaveData.GetAchivement(5), instance.countKillBoss));
     }
 
     public void AfterKillBoss()
