@@ -20,7 +20,11 @@ namespace UnityEngine
         static readonly List<(Object target, float at)> destroys = new List<(Object, float)>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly List<(string name, LoadSceneMode mode, AsyncOperation op)> loads = new List<(string, LoadSceneMode, AsyncOperation)>();
-        static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
+        static readonly Dictionary<string, Dictionary<Type, MethodInfo>> methods = new Dictionary<string, Dictionary<Type, MethodInfo>>();
+        static readonly List<Collider2D> colliders = new List<Collider2D>();
+        static readonly List<BoxCollider> boxes = new List<BoxCollider>();
+        static readonly List<Rigidbody2D> bodies = new List<Rigidbody2D>();
+        static readonly List<Camera> cameras = new List<Camera>();
         static HashSet<(int, int)> contacts = new HashSet<(int, int)>();
         static List<GameObject> built;
         static bool loading;
@@ -58,6 +62,10 @@ namespace UnityEngine
             scenes.Clear();
             loads.Clear();
             contacts.Clear();
+            colliders.Clear();
+            boxes.Clear();
+            bodies.Clear();
+            cameras.Clear();
             Resources.assets.Clear();
             built = null;
             loading = false;
@@ -219,6 +227,18 @@ namespace UnityEngine
             if (loading) built.Add(go);
         }
 
+        /// <summary>Keeps the lists of scene colliders, bodies and cameras the queries and the physics step use.</summary>
+        internal static void Track(Component c, bool add)
+        {
+            switch (c)
+            {
+                case Collider2D x: if (add) colliders.Add(x); else colliders.Remove(x); break;
+                case BoxCollider x: if (add) boxes.Add(x); else boxes.Remove(x); break;
+                case Rigidbody2D x: if (add) bodies.Add(x); else bodies.Remove(x); break;
+                case Camera x: if (add) cameras.Add(x); else cameras.Remove(x); break;
+            }
+        }
+
         internal static void Added(Component c)
         {
             if (c.go.isAsset || !(c is MonoBehaviour b)) return;
@@ -337,6 +357,7 @@ namespace UnityEngine
                     behaviours.Remove(b);
                 }
                 c.go.components.Remove(c);
+                Track(c, false);
                 c.destroyed = true;
             }
             else
@@ -352,6 +373,7 @@ namespace UnityEngine
             foreach (Component c in g.components)
             {
                 c.destroyed = true;
+                Track(c, false);
                 if (c is MonoBehaviour b)
                 {
                     StopCoroutines(b);
@@ -417,7 +439,7 @@ namespace UnityEngine
         }
 
         static bool Serialized(FieldInfo f) =>
-            !f.IsNotSerialized && !f.IsInitOnly && !f.IsLiteral && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
+            (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly && !f.IsLiteral && (f.IsPublic || f.IsDefined(typeof(SerializeField), false))
             && !typeof(Delegate).IsAssignableFrom(f.FieldType);
 
         static void CopyFields(object src, object dst, Type type, Dictionary<object, object> map)
@@ -481,7 +503,9 @@ namespace UnityEngine
 
         static MethodInfo Find(Type type, string name, bool hasArg)
         {
-            if (methods.TryGetValue((type, name, hasArg), out MethodInfo found)) return found;
+            string key = hasArg ? name + "(1)" : name;
+            if (!methods.TryGetValue(key, out Dictionary<Type, MethodInfo> byType)) methods[key] = byType = new Dictionary<Type, MethodInfo>();
+            if (byType.TryGetValue(type, out MethodInfo found)) return found;
             for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 MethodInfo[] candidates = t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
@@ -489,7 +513,7 @@ namespace UnityEngine
                 found = candidates.FirstOrDefault(x => x.GetParameters().Length == (hasArg ? 1 : 0)) ?? candidates.FirstOrDefault(x => x.GetParameters().Length == 0);
                 if (found != null) break;
             }
-            methods[(type, name, hasArg)] = found;
+            byType[type] = found;
             return found;
         }
 
@@ -609,10 +633,9 @@ namespace UnityEngine
 
         // ---- physics ----
 
-        internal static IEnumerable<Collider2D> Colliders() => objects.SelectMany(o => o.components).OfType<Collider2D>();
+        internal static List<Collider2D> Colliders() => colliders;
 
-        internal static Camera[] Cameras() => objects.Where(o => !o.destroyed && o.activeInHierarchy)
-            .SelectMany(o => o.components).OfType<Camera>().Where(c => c.enabled).OrderBy(c => c.depth).ThenBy(c => c.id).ToArray();
+        internal static Camera[] Cameras() => cameras.Where(c => c.enabled && c.go.activeInHierarchy).OrderBy(c => c.depth).ThenBy(c => c.id).ToArray();
 
         internal static GameObject Probe()
         {
@@ -629,13 +652,13 @@ namespace UnityEngine
         {
             float dt = Time.deltaTime;
             if (dt <= 0f) return;
-            foreach (Rigidbody2D rb in objects.Where(o => !o.destroyed && o.activeInHierarchy).SelectMany(o => o.components).OfType<Rigidbody2D>().ToArray())
+            foreach (Rigidbody2D rb in bodies.ToArray())
             {
-                if (rb.isKinematic) continue;
+                if (rb.isKinematic || !rb.go.activeInHierarchy) continue;
                 rb.velocity += new Vector2(0f, -9.81f * rb.gravityScale * dt);
                 rb.transform.position += (Vector3)(rb.velocity * dt);
             }
-            var live = Colliders().Where(c => c.Live).Select(c => (c, b: c.bounds, rb: c.attachedRigidbody)).ToList();
+            var live = colliders.Where(c => c.Live).Select(c => (c, b: c.bounds, rb: c.attachedRigidbody)).ToList();
             HashSet<(int, int)> now = new HashSet<(int, int)>();
             List<(Collider2D, Collider2D)> enters = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < live.Count; i++)
@@ -686,8 +709,7 @@ namespace UnityEngine
             foreach (Camera cam in Cameras().Reverse())
             {
                 Vector2 p = cam.ScreenToWorldPoint(Input.mouse);
-                BoxCollider hit = objects.Where(o => !o.destroyed && o.activeInHierarchy).SelectMany(o => o.components).OfType<BoxCollider>()
-                    .Where(c => c.enabled && c.Contains(p)).OrderBy(c => c.transform.position.z).FirstOrDefault();
+                BoxCollider hit = boxes.Where(c => c.enabled && c.go.activeInHierarchy && c.Contains(p)).OrderBy(c => c.transform.position.z).FirstOrDefault();
                 if (hit != null) return hit;
             }
             return null;

@@ -84,6 +84,7 @@ namespace UnityEngine
         {
             c.go = this;
             components.Add(c);
+            if (!isAsset) Engine.Track(c, true);
         }
 
         public T GetComponent<T>() { foreach (Component c in components) if (c is T t && !c.destroyed) return t; return default(T); }

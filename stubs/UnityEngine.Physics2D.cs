@@ -105,13 +105,23 @@ namespace UnityEngine
         public const int AllLayers = ~0;
 
         internal static IEnumerable<Collider2D> Live(int layerMask) =>
-            Engine.Colliders().Where(c => c.Live && (layerMask & (1 << c.gameObject.layer)) != 0);
+            Engine.Colliders().Where(c => (layerMask & (1 << c.go.layer)) != 0 && c.Live);
 
         /// <summary>A ray along z hits what contains the point; the nearest (lowest z) wins.</summary>
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = AllLayers)
         {
-            Collider2D hit = Live(layerMask).Where(c => c.Contains(origin))
-                .OrderBy(c => c.transform.position.z).ThenByDescending(c => c.id).FirstOrDefault();
+            Collider2D hit = null;
+            float z = 0f;
+            foreach (Collider2D c in Live(layerMask))
+            {
+                if (!c.Contains(origin)) continue;
+                float cz = c.transform.position.z;
+                if (hit == null || cz < z || (cz == z && c.id > hit.id))
+                {
+                    hit = c;
+                    z = cz;
+                }
+            }
             return new RaycastHit2D { collider = hit, point = origin };
         }
 
