@@ -53,6 +53,8 @@ public static partial class Scenes
 
         GameObject buttonStart = Button("ButtonPlay", menu, 4f, 0.5f, 3f, 1.2f);
         GameObject buttonEndLess = Button("ButtonPlayEndLess", menu, 4f, -1.2f, 3f, 1.2f);
+        buttonStart.Add<MultiScreen>(("UI", true), ("anchor", Anchor.Middle), ("cameraLookAt", cam));
+        buttonEndLess.Add<MultiScreen>(("UI", true), ("anchor", Anchor.Middle), ("cameraLookAt", cam));
 
         GameObject map = Obj("ScrollMap", null, 0f, 0f, -1f, false);
         for (int i = 1; i <= 5; i++)
