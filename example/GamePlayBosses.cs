@@ -3,11 +3,14 @@ using static Build;
 
 public static partial class Scenes
 {
-    /// <summary>The two bosses wait off-screen until the boss bar calls them.</summary>
+    /// <summary>
+    /// The two bosses wait off-screen until the boss bar calls them, then stand low on the right, within the
+    /// reach of a sliding knight's sword: the dragon breathes fire along the ground, Boss2 shoots lasers at the knight.
+    /// </summary>
     static void Bosses()
     {
-        GameObject dragon = Enemy("Dragon");
-        dragon.transform.position = new Vector3(20f, 1f, 0f);
+        Vector3 positionAttack = new Vector3(4.5f, -1f, 0f);
+        GameObject dragon = Boss("Dragon");
         GameObject fire = Engine.Asset(() =>
         {
             GameObject f = Obj("Fire");
@@ -17,11 +20,10 @@ public static partial class Scenes
             f.Add<BoxCollider2D>(("size", new Vector2(1f, 0.6f)), ("isTrigger", true));
             return f;
         });
-        dragon.Add<Dragon>(("HP", 20f), ("timeLife", 60f), ("damage", 100f), ("soundNameDie", "EnemyDie"), ("fire", fire),
-            ("positionFire", Obj("Mouth", dragon, -1f, 0f)), ("positionAttack", new Vector3(5f, 0.5f, 0f)));
+        dragon.Add<Dragon>(("HP", 20f), ("timeLife", 60f), ("damage", 100f), ("soundNameAttack", "EnemyAttack"), ("soundNameDie", "EnemyDie"),
+            ("fire", fire), ("positionFire", Obj("Mouth", dragon, -1.6f, -1.2f)), ("positionAttack", positionAttack));
 
-        GameObject boss2 = Enemy("Boss2");
-        boss2.transform.position = new Vector3(20f, 1f, 0f);
+        GameObject boss2 = Boss("Boss2");
         GameObject lazer = Engine.Asset(() =>
         {
             GameObject l = Obj("Lazer");
@@ -31,7 +33,15 @@ public static partial class Scenes
             l.Add<BoxCollider2D>(("size", new Vector2(1.5f, 0.3f)), ("isTrigger", true));
             return l;
         });
-        boss2.Add<Boss2>(("HP", 25f), ("timeLife", 60f), ("damage", 100f), ("soundNameDie", "EnemyDie"), ("lazer", lazer),
-            ("positionLazer", Obj("Eye", boss2, -1f, 0f)), ("positionAttack", new Vector3(5f, 0.5f, 0f)));
+        boss2.Add<Boss2>(("HP", 25f), ("timeLife", 60f), ("damage", 100f), ("soundNameAttack", "EnemyAttack"), ("soundNameDie", "EnemyDie"),
+            ("lazer", lazer), ("positionLazer", Obj("Eye", boss2, -1.5f, 0.5f)), ("positionAttack", positionAttack));
+    }
+
+    static GameObject Boss(string name)
+    {
+        GameObject boss = Enemy(name);
+        boss.transform.position = new Vector3(20f, -1f, 0f);
+        boss.Add<BoxCollider2D>(("size", new Vector2(3f, 3f)));
+        return boss;
     }
 }

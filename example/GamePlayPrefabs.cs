@@ -48,6 +48,7 @@ public static partial class Scenes
             return a;
         });
         EnemyPrefabs();
+        PetPrefabs();
     }
 
     /// <summary>A knight: body and sword animators, effects, skills, and the two feet that find the road.</summary>
