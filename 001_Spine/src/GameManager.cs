@@ -1077,6 +1077,10 @@ public class GameManager : MonoBehaviour {
         {
             StarManager.countStar = 1;
         }
+        else
+        {
+            StarManager.countStar = 0;
+        }
 
         if (win && !typeEndLess)
         {
