@@ -104,6 +104,7 @@ public static partial class Scenes
         road.tag = "Road";
         road.Add<SpriteRenderer>();
         road.Add<BoxCollider2D>(("size", new Vector2(width, 0.5f)));
+        road.Add<Floor>();
         GameObject[] spots = new GameObject[(int)width / 2];
         for (int i = 0; i < spots.Length; i++)
         {
@@ -164,7 +165,7 @@ public static partial class Scenes
     });
 }
 
-/// <summary>The knight's attack clips swing the sword: it is out for a moment after each attack starts.</summary>
+/// <summary>The attack clips (the knight's, a swordsman's) swing the sword: it is out for a moment after each attack starts.</summary>
 public class Swing : MonoBehaviour
 {
     public GameObject sword;
@@ -201,6 +202,28 @@ public class Fly : MonoBehaviour
         if (transform.position.x > 12f)
         {
             gameObject.SetActive(false);
+        }
+    }
+}
+
+/// <summary>
+/// Stands in for the collision that stops a falling body on a road or the ground (the engine stand-in has no physics
+/// response): a body falling onto the top rests there; one whose collider is a trigger (dropping through) passes.
+/// </summary>
+public class Floor : MonoBehaviour
+{
+    void LateUpdate()
+    {
+        Bounds floor = GetComponent<Collider2D>().bounds;
+        foreach (GameObject go in Engine.Objects)
+        {
+            Rigidbody2D body = go.GetComponent<Rigidbody2D>();
+            Collider2D c = go.GetComponent<Collider2D>();
+            if (body == null || c == null || body.isKinematic || c.isTrigger || !c.enabled || !go.activeInHierarchy || body.velocity.y > 0f) continue;
+            Bounds b = c.bounds;
+            if (b.max.x < floor.min.x || b.min.x > floor.max.x || b.min.y > floor.max.y || b.min.y - body.velocity.y * Time.deltaTime < floor.max.y - 0.01f) continue;
+            go.transform.position += new Vector3(0f, floor.max.y - b.min.y, 0f);
+            body.velocity = Vector2.zero;
         }
     }
 }

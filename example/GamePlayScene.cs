@@ -23,17 +23,18 @@ public static partial class Scenes
         GameObject background = Obj("Background", map, 0f, 0f, 10f);
         GameObject mountain = Obj("Mountain", map, 0f, 0f, 9f);
         GameObject item = Obj("Item", map, 0f, 0f, 8f);
-        GameObject road = Obj("Road", map);
+        GameObject road = Obj("Road", map, 0f, -2.5f);
         GameObject tableau = Obj("Tableau", map, 0f, 0f, -2f);
         map.Add<MapControlMove>(("background", background), ("mountain", mountain), ("item", item), ("road", road), ("Tableau", tableau));
         map.Add<SceneSetup>(("backGround", Tiles("Background", background, 0f)), ("moutain", Tiles("Moutain", mountain, 1f)),
             ("itemInviroment1", Tiles("ItemInviroment1", item, 2f)), ("itemInviroment2", Tiles("ItemInviroment2", item, 2f)),
             ("frontOfGround", Tiles("FrontOfGround", tableau, 0f)));
-        GameObject ground = Obj("Ground", null, 0f, -3.5f);
+        GameObject ground = Obj("Ground", null, 0f, -3.6f);
         ground.tag = "RoadBottom";
         ground.layer = LayerRoad;
         ground.Add<BoxCollider2D>(("size", new Vector2(40f, 1f)));
-        GameObject[] spawn = { Obj("SpawnRoad1", null, 14f, -1f), Obj("SpawnRoad2", null, 14f, 0.5f), Obj("SpawnRoad3", null, 14f, 2f) };
+        ground.Add<Floor>();
+        GameObject[] spawn = { Obj("SpawnRoad1", null, 14f, -1.5f), Obj("SpawnRoad2", null, 14f, 0f), Obj("SpawnRoad3", null, 14f, 1.5f) };
         GameObject warningLava = Obj("WarningLava", null, 0f, 4f, 0f, false);
         GameObject bat = Obj("Bat", null, 0f, -2.5f, -100f);
         Bosses();
