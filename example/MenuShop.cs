@@ -38,7 +38,7 @@ public static partial class Scenes
 
         // Heroes: the carousel, the select button and the property rows.
         GameObject hero = panels[0];
-        GameObject scrollHero = Carousel("ScrollCharactor", hero, cam);
+        GameObject scrollHero = Carousel("ScrollCharactor", hero, cam, -4f);
         string[] heroNames = { "Knight", "Ronin", "Coming Soon" };
         int[] heroCosts = { 0, 8000, 0 };
         for (int i = 0; i < heroNames.Length; i++)
@@ -61,7 +61,7 @@ public static partial class Scenes
 
         // Pets: the carousel, the select and upgrade buttons and the level bars.
         GameObject pet = panels[1];
-        GameObject scrollPET = Carousel("ScrollPET", pet, cam);
+        GameObject scrollPET = Carousel("ScrollPET", pet, cam, 4.5f);
         string[] petNames = { "Fighter", "Laser", "Healer", "Collector" };
         string[] petTexts = { "Shoots the nearest enemy", "Burns enemies with its laser", "Heals the knight", "Fetches coins" };
         for (int i = 0; i < petNames.Length; i++)
@@ -70,15 +70,15 @@ public static partial class Scenes
             item.Add<PETShop>(("description", petTexts[i]), ("indexPET", i), ("skeletonAnimation", item.Add<SkeletonAnimation>()),
                 ("stateAppear", "appear"), ("stateDisappear", "idle"), ("stateIdle", "idle"), ("lockPET", Obj("Lock", item)), ("usedPET", Obj("UsedPET", item, 0f, -1f)));
         }
-        GameObject buttonSelectPET = Button("ButtonSelectPET", pet, -5f, -2.5f, 2.5f, 1f);
-        GameObject buttonUpgradePET = Button("ButtonUpgradePET", pet, -2f, -2.5f, 2.5f, 1f);
+        GameObject buttonSelectPET = Button("ButtonSelectPET", pet, 3f, -2.5f, 2.5f, 1f);
+        GameObject buttonUpgradePET = Button("ButtonUpgradePET", pet, 6f, -2.5f, 2.5f, 1f);
         PETObject petObject = new PETObject
         {
             textMeshCoinBuyPET = Text("TextCoinBuyPET", buttonSelectPET), spriteButtonSelect = buttonSelectPET.GetComponent<SpriteRenderer>(),
             buttonUpgradePET = buttonUpgradePET, textMeshCoinUpgrade = Text("TextCoinUpgrade", buttonUpgradePET),
-            Properties1PET = Obj("Properties1PET", pet, 3f, 1f), Properties2PET = Obj("Properties2PET", pet, 3f, 0f),
-            Properties1PETAfter = Obj("Properties1PETAfter", pet, 3f, 1f, 0.1f), Properties2PETAfter = Obj("Properties2PETAfter", pet, 3f, 0f, 0.1f),
-            textParameterProperties1 = Text("TextParameterProperties1", pet, 6f, 1f), textParameterProperties2 = Text("TextParameterProperties2", pet, 6f, 0f)
+            Properties1PET = Obj("Properties1PET", pet, -6f, 1f), Properties2PET = Obj("Properties2PET", pet, -6f, 0f),
+            Properties1PETAfter = Obj("Properties1PETAfter", pet, -6f, 1f, 0.1f), Properties2PETAfter = Obj("Properties2PETAfter", pet, -6f, 0f, 0.1f),
+            textParameterProperties1 = Text("TextParameterProperties1", pet, -3f, 1f), textParameterProperties2 = Text("TextParameterProperties2", pet, -3f, 0f)
         };
 
         // Gems (free after a video, or bought) and coins (free after a video, or for gems).
@@ -96,8 +96,8 @@ public static partial class Scenes
         shop.Add<BuyInShop>(("push", Obj("PushBuy", shop, 0f, 0f, -100f)));
 
         shop.Add<ShopManager>(("shop", shop), ("scrollCharactorLeft", scrollHero), ("scrollPETLeft", scrollPET),
-            ("nameCharactor", Text("NameCharactor", hero, -4f, 2.5f)), ("namePET", Text("NamePET", pet, -4f, 2.5f)),
-            ("descriptionPET", Text("DescriptionPET", pet, 3f, 2.5f)), ("textBlood", Text("TextBloodHero", hero, -4f, -1.6f)),
+            ("nameCharactor", Text("NameCharactor", hero, -4f, 2.5f)), ("namePET", Text("NamePET", pet, 4.5f, 2.5f)),
+            ("descriptionPET", Text("DescriptionPET", pet, -4f, 2.5f)), ("textBlood", Text("TextBloodHero", hero, -4f, -1.6f)),
             ("buttonSelectCharactor", buttonSelect), ("textCostCharactor", Text("TextCostCharactor", buttonSelect)),
             ("tagItemShop", tags), ("allTagItem", panels), ("stateButtonSelect", stateButtonSelect),
             ("maskGradient", Obj("MaskGradient", hero, -4f, 0.5f, -0.2f)), ("petObject", petObject), ("propertiesSetup", rows),
@@ -112,11 +112,14 @@ public static partial class Scenes
         return shop;
     }
 
-    /// <summary>A carousel snapping to items 3 units apart, dragged or tapped within its box.</summary>
-    static GameObject Carousel(string name, GameObject panel, Camera cam)
+    /// <summary>
+    /// A carousel snapping to items 3 units apart, dragged or tapped within its box. All carousels hear every tap, so
+    /// their boxes don't overlap.
+    /// </summary>
+    static GameObject Carousel(string name, GameObject panel, Camera cam, float x)
     {
-        GameObject scroll = Obj(name, panel, -4f, 0.5f);
-        scroll.Add<BoxCollider2D>(("size", new Vector2(9f, 3f)));
+        GameObject scroll = Obj(name, panel, x, 0.5f);
+        scroll.Add<BoxCollider2D>(("size", new Vector2(8f, 3f)));
         scroll.Add<ScrollView>(("cameraControl", cam), ("typeMove", TypeMove.FollowTarget), ("friction", 1f), ("distance", 3f),
             ("scaleMin", 0.6f), ("alphaFade", 0.5f));
         return scroll;
