@@ -16,16 +16,22 @@ public static class Host
     static Dictionary<FieldInfo, object> statics;
     static string shownScene;
 
-    /// <summary>A fresh start: a new engine, the game's static values as at launch, the scenes registered.</summary>
+    /// <summary>A fresh start: Reset, then the scene loaded and run for a second.</summary>
     public static void Start(string scene, bool freshPrefs = true)
+    {
+        Reset(freshPrefs);
+        Engine.LoadScene(scene);
+        Wait(1f);
+        Show();
+    }
+
+    /// <summary>A new engine with the scenes registered and the game's static values as at launch.</summary>
+    public static void Reset(bool freshPrefs = true)
     {
         Engine.Reset(!freshPrefs);
         ResetStatics();
         shownScene = null;
         Scenes.Register();
-        Engine.LoadScene(scene);
-        Wait(1f);
-        Show();
     }
 
     static void ResetStatics()

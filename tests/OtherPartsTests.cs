@@ -17,8 +17,7 @@ public class OtherPartsTests : HostTest
     // A fresh engine with the game's scenes and a "Parts" scene from the builder, loaded and run a frame.
     static void Scene(Action build)
     {
-        Engine.Reset();
-        Scenes.Register();
+        Host.Reset();
         Engine.RegisterScene("Parts", build);
         Engine.LoadScene("Parts");
         Host.Wait(0f);
