@@ -225,11 +225,11 @@ public class ShopTests : HostTest, System.IDisposable
     }
 
     [Fact]
-    public void GemPurchaseUnpaidWarnsAndPaidAddsTheProductsGems()
+    public void GemPurchaseUnpaidLogsAndPaidAddsTheProductsGems()
     {
         Menu();
         Do("click ButtonShop", "wait 0.5", "click TagGems", "click Gems500", "wait 0.2");
-        Assert.True(Active("Warning"));
+        Assert.True(Logged("OnPurchaseFailed"));
         Assert.Equal(0, PlayerPrefs.GetInt("Gems"));
         Purchaser.instance.ProcessPurchase(new PurchaseEventArgs(new Product(new ProductDefinition("crazyknigh.gems500", ProductType.Consumable))));
         Assert.Equal(500, PlayerPrefs.GetInt("Gems"));

@@ -171,9 +171,6 @@ public class Purchaser : MonoBehaviour, IStoreListener
     public void OnPurchaseFailed(Product product, PurchaseFailureReason failureReason)
     {
         Debug.Log(string.Format("OnPurchaseFailed: FAIL. Product: '{0}', PurchaseFailureReason: {1}", product.definition.storeSpecificId, failureReason));
-        // A failed gem purchase reaches the buyer as a null id (BuyInShop shows the warning).
-        if (purchaseSuccess != null && product.definition.id != idNoAds)
-            purchaseSuccess(null);
     }
     #endregion
 }
