@@ -137,6 +137,13 @@ public class BossEndTests : HostTest
         KillBoss();
         Assert.Equal("Dragon", Gm.boss.name);
         Assert.Equal(3, GameManager.mapIndex);
+        float hp = Boss.hp;
+        Boss.timeLife = 60f;
+        SlideAttack();
+        Assert.Equal(hp, Boss.hp);
+        Boss.timeLife = 1f;
+        Do("wait 1.5");
+        Assert.True(Gm.isBoss && Dragon.dragon.gameObject.activeSelf);
     }
 
     [Fact]
@@ -175,6 +182,7 @@ public class BossEndTests : HostTest
         Play(0, bossTime: 60f);
         Gm.countCoin = 30;
         Gm.countGems = 2;
+        Do("wait 1");
         Knight.Hit(10000);
         Do("wait 0.2");
         Assert.Equal(0.1f, Time.timeScale);
@@ -193,6 +201,7 @@ public class BossEndTests : HostTest
         Die();
         Do("click ButtonNoThanks");
         Assert.True(Active("BoardGameOver"));
+        Assert.Equal(Gm.countScore, SaveData.GetAchivement(2));
         Assert.Equal("SCORE: " + Gm.countScore, Text("TextScore"));
         Assert.Equal(Gm.countScore, SaveData.GetHighScore());
         Assert.Equal(30, SaveData.GetCoin());
@@ -348,6 +357,8 @@ public class BossEndTests : HostTest
         Assert.True(Active("BoardPause"));
         Assert.Equal(0f, Time.timeScale);
         Assert.False(Obj("AudioPlay").GetComponent<AudioSource>().isPlaying);
+        Do("tap ButtonAttack", "tap ButtonSupper");
+        Assert.True(Enabled("ButtonAttack") && Enabled("ButtonSupper"));
         Do("click ButtonRate", "click ButtonShare");
         Assert.True(Logged("OpenURL: https://play.google.com/store"));
         Assert.True(Logged("OpenURL: https://www.facebook.com/dialog/share"));
@@ -360,6 +371,8 @@ public class BossEndTests : HostTest
         Do("wait 3.5");
         Assert.Equal(1f, Time.timeScale);
         Assert.True(Knight.isControlPlayer);
+        Do("tap ButtonAttack");
+        Assert.False(Enabled("ButtonAttack"));
     }
 
     [Fact]
@@ -390,5 +403,10 @@ public class BossEndTests : HostTest
         Assert.False(Active("BoardPause"));
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(2, GameManager.mapIndex);
+        if (scene == "GamePlay")
+        {
+            Do("tap ButtonSupper");
+            Assert.False(Enabled("ButtonSupper"));
+        }
     }
 }

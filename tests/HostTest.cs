@@ -20,5 +20,7 @@ public abstract class HostTest
 
     protected static bool Active(string name) => Engine.Objects.Any(o => o.name == name && o.activeInHierarchy);
 
+    protected static bool Enabled(string button) => Obj(button).GetComponent<Collider2D>().enabled;
+
     protected static bool Logged(string part) => Engine.log.Any(l => l.Contains(part));
 }

@@ -17,6 +17,7 @@ public class CountPlay : MonoBehaviour {
         if (countPlay == 0) {
             // open time
             Time.timeScale = 1;
+            GameManager.gameState = GameManager.GameState.play;
             GameManager.instance.player.GetComponent<Player>().isControlPlayer = true;
             gameObject.SetActive(false);
         }

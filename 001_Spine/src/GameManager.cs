@@ -185,6 +185,7 @@ public class GameManager : MonoBehaviour {
     void Start()
     {
         Time.timeScale = 1;
+        gameState = GameState.play;
         if (!typeEndLess)
         {
             countMaxReborn = countReborn = 2;
@@ -269,6 +270,7 @@ public class GameManager : MonoBehaviour {
     public void CallBoss(GameObject boss)
     {
         this.boss = boss;
+        boss.SetActive(false);
         boss.GetComponent<Enemy>().die = false;
         boss.GetComponent<Enemy>().hp += (mapIndex-1) * 10;
         boss.GetComponent<Enemy>().damage += (mapIndex - 1) *200;
@@ -1092,7 +1094,6 @@ public class GameManager : MonoBehaviour {
                 SaveData.SetMapIndex(index + 1);
             }
         }
-        SetUpAchivement();
         if (win)
         {
             speedRun = 0.2f;
@@ -1109,6 +1110,7 @@ public class GameManager : MonoBehaviour {
 
     void EndGame()
     {
+        SetUpAchivement();
         Time.timeScale = 0;
         boardAchivement.SetActive(true);
     }

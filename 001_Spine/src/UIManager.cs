@@ -235,6 +235,7 @@ public class UIManager : MonoBehaviour
     private void Pause()
     {
         Time.timeScale = 0;
+        GameManager.gameState = GameManager.GameState.pause;
         AudioManager.PauseStatic();
         countPlay.SetActive(false);
         boardPause.GetComponent<Animator>().enabled = true;
