@@ -197,13 +197,19 @@ public static class Host
         Step();
     }
 
-    /// <summary>Prints the scene, the active boards, the knight, and every active text.</summary>
+    /// <summary>Prints the scene, the active boards, what can be clicked, the knight, and every active text.</summary>
     public static void Show()
     {
         List<GameObject> all = Engine.Objects.Where(o => o.activeInHierarchy).ToList();
         Debug.Log("Scene " + Engine.scene + (Time.timeScale == 0f ? " (time stopped)" : ""));
         string boards = string.Join(", ", all.Where(o => o.name.StartsWith("Board") || o.name == "Shop").Select(o => o.name));
         if (boards.Length > 0) Debug.Log("Boards: " + boards);
+        string buttons = string.Join(", ", all.Where(Clickable).Select(o =>
+        {
+            int n = all.Where(s => s.name == o.name).ToList().IndexOf(o) + 1;
+            return n == 1 ? o.name : o.name + "#" + n;
+        }));
+        if (buttons.Length > 0) Debug.Log("Buttons: " + buttons);
         foreach (GameObject o in all.Where(o => o.tag == "Player"))
         {
             Debug.Log(o.name + " at " + o.transform.position);
@@ -214,6 +220,11 @@ public static class Host
             if (!string.IsNullOrEmpty(text)) Debug.Log("  " + o.name + ": " + text.Replace("\n", " "));
         }
     }
+
+    /// <summary>What the scripts dispatch a click or tap on: buttons by name, the Lands, the Gift and the shop's items.</summary>
+    static bool Clickable(GameObject o) =>
+        (o.GetComponent<Collider2D>() != null || o.GetComponent<Collider>() != null)
+        && (o.name.StartsWith("Button") || o.name == "Land" || o.name == "Gift" || o.tag == "TagShop" || o.tag == "ButtonInappPurchase" || o.GetComponent<ItemScrollView>() != null);
 
     public static void Prefs()
     {
