@@ -39,7 +39,6 @@ namespace UnityEngine
         /// <summary>Every line logged, and every exception a script threw (logged and swallowed, as Unity does).</summary>
         public static readonly List<string> log = new List<string>();
         public static readonly List<Exception> errors = new List<Exception>();
-        public static bool echo = true;
         public static string scene { get; private set; }
 
         public static IEnumerable<GameObject> Objects => objects.Where(o => !o.destroyed).ToList();
@@ -185,7 +184,6 @@ namespace UnityEngine
             {
                 if (l.op != null && !l.op.allowSceneActivation) continue;
                 loads.Remove(l);
-                if (l.op != null) l.op.isDone = true;
                 Load(l.name, l.mode);
             }
             ClearFrameInput();
@@ -211,7 +209,7 @@ namespace UnityEngine
         internal static void Print(string line)
         {
             log.Add(line);
-            if (echo) Console.WriteLine(line);
+            Console.WriteLine(line);
         }
 
         // ---- objects ----
@@ -587,7 +585,6 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour b, string method, float time) => invokes.Add((b, method, Time.time + time));
         internal static void CancelInvoke(MonoBehaviour b, string method) => invokes.RemoveAll(i => i.owner == b && (method == null || i.method == method));
-        internal static bool IsInvoking(MonoBehaviour b, string method) => invokes.Any(i => i.owner == b && i.method == method);
 
         // ---- scenes ----
 

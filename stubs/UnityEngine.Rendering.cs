@@ -12,12 +12,10 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
         public float depth;
 
         public static Camera[] allCameras => Engine.Cameras();
         public static int allCamerasCount => allCameras.Length;
-        public static Camera main => allCameras.FirstOrDefault(c => c.tag == "MainCamera");
 
         float UnitsPerPixel => 2f * orthographicSize / Screen.height;
         public Vector3 ScreenToWorldPoint(Vector3 p)

@@ -5,8 +5,6 @@ namespace UnityEngine
     public class AsyncOperation
     {
         public bool allowSceneActivation = true;
-        public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0.9f;
     }
 }
 
