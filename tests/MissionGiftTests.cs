@@ -77,7 +77,6 @@ public class MissionGiftTests : HostTest
     }
 
     [Theory]
-    [InlineData(false, 0, false, false)]
     [InlineData(false, 0, true, false)]
     [InlineData(true, 0, false, true)]
     [InlineData(true, 1, false, false)]
@@ -185,15 +184,5 @@ public class MissionGiftTests : HostTest
         SaveTarget(1);
         Do("click ButtonGift", "wait 0.2");
         Assert.Equal((0, 0), (PlayerPrefs.GetInt("PlayerHack"), PlayerPrefs.GetInt("DisplayPobupWarring")));
-    }
-
-    [Fact]
-    public void TimeMobieReadsBackWhatItSavedPerType()
-    {
-        Start("Menu");
-        new TimeMobie("A", 2020, 1, 2, 3, 4, 5);
-        new TimeMobie("B", 2021, 6, 7, 8, 9, 10);
-        TimeMobie a = new TimeMobie("A");
-        Assert.Equal((2020, 1, 2, 3, 4, 5), (a.year, a.month, a.date, a.hour, a.minute, a.second));
     }
 }

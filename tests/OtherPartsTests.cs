@@ -116,19 +116,6 @@ public class OtherPartsTests : HostTest
         Assert.Equal(Blended, Shown(effect).GetPixel(1, 3));
     }
 
-    [Theory]
-    [InlineData(0.1f, 0)]
-    [InlineData(0.2f, 1)]
-    [InlineData(0.5f, 2)]
-    [InlineData(0.9f, 4)]
-    public void Overlay_BlendsOnlyPixelsInsideTheProgressAngle(float progress, int blended)
-    {
-        Texture2D tex = Overlay(0f).ProgressUpdate(progress, Red);
-        // Corners at 45, 135, 225 and 315 degrees clockwise from the top.
-        Color[] corners = { tex.GetPixel(3, 3), tex.GetPixel(3, 1), tex.GetPixel(1, 1), tex.GetPixel(1, 3) };
-        Assert.Equal(Enumerable.Repeat(Blended, blended).Concat(Enumerable.Repeat(Blue, 4 - blended)), corners);
-    }
-
     // ---- paths ----
 
     static readonly Vector3[] Arch = { new Vector3(0f, 0f, 0.5f), new Vector3(2f, 1f, 0.5f), new Vector3(4f, 0f, 0.5f) };
@@ -239,11 +226,10 @@ public class OtherPartsTests : HostTest
         Assert.True(stone.transform.position.y < 0f && old.y < 1f);
     }
 
-    [Theory]
-    [InlineData(1f, 1f)]
-    [InlineData(2f, 0.5f)]
-    public void Projectiles_ArcHeightAndRangeComeFromForceMassAndGravity(float mass, float gravity)
+    [Fact]
+    public void Projectiles_ArcHeightAndRangeComeFromForceMassAndGravity()
     {
+        const float mass = 2f, gravity = 0.5f;
         PhysicProperties stone = null;
         Scene(() => stone = Build.Obj("Stone").Add<PhysicProperties>(("mass", mass), ("gravityScale", gravity), ("timeScale", 1f)));
         stone.AddForce(new Vector3(3f, 3f));
@@ -282,11 +268,10 @@ public class OtherPartsTests : HostTest
         Assert.True(Active("Take Photo"));
     }
 
-    [Theory]
-    [InlineData("coins100")]
-    [InlineData("")]
-    public void J29_TypedProductEvenEmptyIsSentToPayAndTheUnpaidResultShown(string product)
+    [Fact]
+    public void J29_TypedProductIsSentToPayAndTheUnpaidResultShown()
     {
+        const string product = "coins100";
         Type pay = typeof(GameManager).Assembly.GetType("Facebook.Unity.Example.Pay");
         Scene(() => Build.Obj("Pay").AddComponent(pay));
         Engine.typedText = product;

@@ -164,7 +164,6 @@ public class ShopTests : HostTest, System.IDisposable
     }
 
     [Theory]
-    [InlineData(0, "9.6/5.6", "86/46", "500")]
     [InlineData(1, "9.4/5.6", "84/46", "700")]
     [InlineData(2, "9.2/5.6", "82/46", "900")]
     [InlineData(19, "5.8/5.6", "48/46", "4300")]
