@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -27,30 +26,17 @@ public class Boss2 : Enemy
     {
         GameManager.instance.WarningBoss();
         GameManager.instance.isBoss = true;
-        StartCoroutine(Fire());
+        StartCoroutine(ApproachAndAttack(positionAttack, timeAttack, Fire));
     }
 
-    private IEnumerator Fire()
+    private void Fire()
     {
-        while (transform.position != positionAttack)
-        {
-            transform.position = Vector3.MoveTowards(transform.position, positionAttack, Time.deltaTime * 5);
-            yield return null;
-        }
-        while (!die)
-        {
-            yield return new WaitForSeconds(timeAttack);
-            if (!die)
-            {
-                Attack(GameManager.instance.player);
-                GameObject skill = MyLib.PullingObject(listLazer, lazer);
-                skill.transform.position = positionLazer.position;
-                SkillLazerBoss2 skillLazer = skill.GetComponent<SkillLazerBoss2>();
-                skillLazer.SetProperties(this);
-                Vector3 direction = GameManager.instance.player.transform.position - skill.transform.position;
-                skillLazer.Fire(Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg + 180);
-            }
-        }
+        GameObject skill = MyLib.PullingObject(listLazer, lazer);
+        skill.transform.position = positionLazer.position;
+        SkillLazerBoss2 skillLazer = skill.GetComponent<SkillLazerBoss2>();
+        skillLazer.SetProperties(this);
+        Vector3 direction = GameManager.instance.player.transform.position - skill.transform.position;
+        skillLazer.Fire(Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg + 180);
     }
 
     public override void Die()

@@ -1,4 +1,3 @@
-using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -27,27 +26,14 @@ public class Dragon : Enemy
     {
         GameManager.instance.WarningBoss();
         GameManager.instance.isBoss = true;
-        StartCoroutine(Fire());
+        StartCoroutine(ApproachAndAttack(positionAttack, timeAttack, Fire));
     }
 
-    private IEnumerator Fire()
+    private void Fire()
     {
-        while (transform.position != positionAttack)
-        {
-            transform.position = Vector3.MoveTowards(transform.position, positionAttack, Time.deltaTime * 5);
-            yield return null;
-        }
-        while (!die)
-        {
-            yield return new WaitForSeconds(timeAttack);
-            if (!die)
-            {
-                Attack(GameManager.instance.player);
-                GameObject skill = MyLib.PullingObject(listFire, fire);
-                skill.transform.position = positionFire.position;
-                skill.GetComponent<SkillDragon>().damage = damage;
-            }
-        }
+        GameObject skill = MyLib.PullingObject(listFire, fire);
+        skill.transform.position = positionFire.position;
+        skill.GetComponent<SkillDragon>().damage = damage;
     }
 
     public override void Die()

@@ -77,6 +77,24 @@ public class Enemy : MonoBehaviour, Charactor
     {
     }
 
+    protected IEnumerator ApproachAndAttack(Vector3 positionAttack, float timeAttack, System.Action fire)
+    {
+        while (transform.position != positionAttack)
+        {
+            transform.position = Vector3.MoveTowards(transform.position, positionAttack, Time.deltaTime * 5);
+            yield return null;
+        }
+        while (!die)
+        {
+            yield return new WaitForSeconds(timeAttack);
+            if (!die)
+            {
+                Attack(GameManager.instance.player);
+                fire();
+            }
+        }
+    }
+
     public virtual void OnChangeHP()
     {
     }
