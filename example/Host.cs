@@ -86,12 +86,14 @@ public static class Host
     /// <summary>Steps frames for the given seconds (at least one frame), printing scene changes.</summary>
     public static void Wait(float seconds)
     {
-        int frames = Math.Max(1, (int)Math.Round(seconds / Engine.FrameTime));
+        int frames = Frames(seconds);
         for (int i = 0; i < frames && !Engine.quit; i++)
         {
             Step();
         }
     }
+
+    static int Frames(float seconds) => Math.Max(1, (int)Math.Round(seconds / Engine.FrameTime));
 
     static void Step()
     {
@@ -134,10 +136,11 @@ public static class Host
         Collider2D c2 = go.GetComponent<Collider2D>();
         BoxCollider c3 = go.GetComponent<BoxCollider>();
         Vector3 world = c2 != null ? c2.bounds.center : c3 != null ? go.transform.TransformPoint(c3.center) : go.transform.position;
-        Camera[] cameras = Camera.allCameras;
-        Camera cam = cameras.Reverse().FirstOrDefault(c => InView(c, world)) ?? cameras.LastOrDefault();
+        Camera cam = CameraAt(world);
         return cam == null ? Vector3.zero : cam.WorldToScreenPoint(world);
     }
+
+    static Camera CameraAt(Vector3 world) => Camera.allCameras.Reverse().FirstOrDefault(c => InView(c, world)) ?? Camera.allCameras.LastOrDefault();
 
     static bool InView(Camera c, Vector3 world)
     {
@@ -163,7 +166,7 @@ public static class Host
     {
         GameObject go = Find(name);
         if (go == null) return;
-        int frames = Math.Max(1, (int)Math.Round(seconds / Engine.FrameTime));
+        int frames = Frames(seconds);
         for (int i = 0; i < frames && !Engine.quit; i++)
         {
             Engine.Touch(ScreenPoint(go), i == 0 ? TouchPhase.Began : i == frames - 1 ? TouchPhase.Ended : TouchPhase.Stationary);
@@ -178,7 +181,7 @@ public static class Host
         GameObject go = Find(name);
         if (go == null) return;
         Vector3 start = ScreenPoint(go);
-        Camera cam = Camera.allCameras.Reverse().FirstOrDefault(c => InView(c, go.transform.position)) ?? Camera.allCameras.Last();
+        Camera cam = CameraAt(go.transform.position);
         Vector3 delta = cam.WorldToScreenPoint(cam.transform.position + new Vector3(dx, dy, 0f)) - cam.WorldToScreenPoint(cam.transform.position);
         Engine.MouseDown(start);
         Step();

@@ -5,9 +5,7 @@ using Xunit;
 /// <summary>Bosses, death and the end boards, pets in battle and the in-game menu (J20 to J23), and the rules they rest on.</summary>
 public class BossEndTests : HostTest
 {
-    static GameManager Gm => GameManager.instance;
-    static Player Knight => Gm.player.GetComponent<Player>();
-    static Enemy Boss => Gm.boss.GetComponent<Enemy>();
+    static Enemy Boss => Game.boss.GetComponent<Enemy>();
 
     /// <summary>
     /// Plays a map from the menu (maps up to it unlocked, as wins would have done; 0 plays endless) with a pet if
@@ -59,7 +57,7 @@ public class BossEndTests : HostTest
     {
         Play(1);
         Do("wait 4.5");
-        Assert.True(Gm.isBoss);
+        Assert.True(Game.isBoss);
         Assert.True(Active("BossWarning"));
         Assert.True(Dragon.dragon.transform.position == new Vector3(4.5f, -1f, 0f));
         SlideAttack();
@@ -67,7 +65,7 @@ public class BossEndTests : HostTest
 
         KillBoss();
         Assert.True(Dragon.dragon.die);
-        Assert.True(Gm.countScore >= 2000);
+        Assert.True(Game.countScore >= 2000);
         Do("wait 2.5");
         Assert.Equal(0f, Time.timeScale);
         Do("click ButtonExitBoardAchivement");
@@ -84,10 +82,10 @@ public class BossEndTests : HostTest
         Play(0, bossTime: 10f);
         Do("wait 4");
         Assert.InRange(Obj("BossBar").transform.localPosition.x, -1.8f, -1.6f);
-        Assert.False(Gm.isBoss);
+        Assert.False(Game.isBoss);
         Do("wait 5");
         Assert.Equal(0f, Obj("BossBar").transform.localPosition.x, 1);
-        Assert.True(Gm.isBoss);
+        Assert.True(Game.isBoss);
     }
 
     [Theory]
@@ -97,7 +95,7 @@ public class BossEndTests : HostTest
     public void BossHpAndDamageGrowByMap_ItsFireOrLaserHurtsTheKnight(int map, string boss, float hp, float damage, string blood)
     {
         Play(map);
-        Assert.Equal(boss, Gm.boss.name);
+        Assert.Equal(boss, Game.boss.name);
         Assert.Equal(hp, Boss.hp);
         Assert.Equal(damage, Boss.damage);
         for (int i = 0; i < 30 && Text("TextBlood") == "450/450"; i++) Do("wait 0.5");
@@ -112,9 +110,9 @@ public class BossEndTests : HostTest
         Play(map);
         Do("wait 4.5");
         KillBoss();
-        Assert.Equal(win, Gm.win);
-        Assert.Equal(win, Gm.gameOver);
-        Assert.Equal(next, Gm.boss.name);
+        Assert.Equal(win, Game.win);
+        Assert.Equal(win, Game.gameOver);
+        Assert.Equal(next, Game.boss.name);
         Assert.Equal(!win, Boss.hp > 0f);
     }
 
@@ -122,20 +120,20 @@ public class BossEndTests : HostTest
     public void AfterAKillInEndless_TheOtherBossComesFasterAndTheKnightIsHealed()
     {
         Play(0);
-        float speed = Gm.speedDefault;
+        float speed = Game.speedDefault;
         Do("wait 4.5");
         Knight.Hit(200);
         KillBoss();
-        Assert.Equal("Boss2", Gm.boss.name);
+        Assert.Equal("Boss2", Game.boss.name);
         Assert.Equal(2, GameManager.mapIndex);
-        Assert.True(Gm.speedDefault > speed);
+        Assert.True(Game.speedDefault > speed);
         Assert.Equal("450/450", Text("TextBlood"));
-        Assert.False(Gm.gameOver);
+        Assert.False(Game.gameOver);
 
         Boss.timeLife = 1f;
         Do("wait 3");
         KillBoss();
-        Assert.Equal("Dragon", Gm.boss.name);
+        Assert.Equal("Dragon", Game.boss.name);
         Assert.Equal(3, GameManager.mapIndex);
         float hp = Boss.hp;
         Boss.timeLife = 60f;
@@ -143,7 +141,7 @@ public class BossEndTests : HostTest
         Assert.Equal(hp, Boss.hp);
         Boss.timeLife = 1f;
         Do("wait 1.5");
-        Assert.True(Gm.isBoss && Dragon.dragon.gameObject.activeSelf);
+        Assert.True(Game.isBoss && Dragon.dragon.gameObject.activeSelf);
     }
 
     [Fact]
@@ -152,7 +150,7 @@ public class BossEndTests : HostTest
         Play(1, saved: () => SaveData.SetMapIndex(3));
         Do("wait 4.5");
         KillBoss();
-        Assert.True(Gm.win);
+        Assert.True(Game.win);
         Assert.Equal(3, SaveData.GetMapIndex());
     }
 
@@ -166,8 +164,8 @@ public class BossEndTests : HostTest
         Play(1);
         SaveData.SetStar(1, 2);
         StarManager.countStar = 3;
-        Gm.countAllEnemy = 100;
-        Gm.countScore = score;
+        Game.countAllEnemy = 100;
+        Game.countScore = score;
         Do("wait 4.5");
         KillBoss();
         Do("wait 2.5", "click ButtonExitBoardAchivement");
@@ -180,13 +178,13 @@ public class BossEndTests : HostTest
     public void J21_DeathSaveMeThenNoThanksShowsTheGameOverBoard()
     {
         Play(0, bossTime: 60f);
-        Gm.countCoin = 30;
-        Gm.countGems = 2;
+        Game.countCoin = 30;
+        Game.countGems = 2;
         Do("wait 1");
         Knight.Hit(10000);
         Do("wait 0.2");
         Assert.Equal(0.1f, Time.timeScale);
-        Assert.True(Gm.cameraEffect.orthographicSize < 5f);
+        Assert.True(Game.cameraEffect.orthographicSize < 5f);
         Do("wait 4");
         Assert.True(Active("BoardSaveMe"));
         Assert.Equal(0f, Time.timeScale);
@@ -196,14 +194,14 @@ public class BossEndTests : HostTest
         Assert.Equal("450/450", Text("TextBlood"));
         Do("wait 3.5");
         Assert.Equal(1f, Time.timeScale);
-        Assert.Equal(5f, Gm.cameraEffect.orthographicSize);
+        Assert.Equal(5f, Game.cameraEffect.orthographicSize);
 
         Die();
         Do("click ButtonNoThanks");
         Assert.True(Active("BoardGameOver"));
-        Assert.Equal(Gm.countScore, SaveData.GetAchivement(2));
-        Assert.Equal("SCORE: " + Gm.countScore, Text("TextScore"));
-        Assert.Equal(Gm.countScore, SaveData.GetHighScore());
+        Assert.Equal(Game.countScore, SaveData.GetAchivement(2));
+        Assert.Equal("SCORE: " + Game.countScore, Text("TextScore"));
+        Assert.Equal(Game.countScore, SaveData.GetHighScore());
         Assert.Equal(30, SaveData.GetCoin());
         Assert.Equal(2, SaveData.GetGems());
 
@@ -240,14 +238,14 @@ public class BossEndTests : HostTest
         SaveData.SetHighScore(high);
         SaveData.SetCoin(50);
         SaveData.SaveAchivement(0, 10000);
-        Gm.countCoin = 30;
+        Game.countCoin = 30;
         Die();
         Do("click ButtonNoThanks");
         Assert.True(Active("BoardAchivement"));
         Assert.False(Active("BoardGameOver"));
         Do("click ButtonExitBoardAchivement");
         Assert.True(Active("BoardGameOver"));
-        Assert.Equal(beaten ? Gm.countScore : high, SaveData.GetHighScore());
+        Assert.Equal(beaten ? Game.countScore : high, SaveData.GetHighScore());
         Assert.Equal(80, SaveData.GetCoin());
     }
 
@@ -266,10 +264,10 @@ public class BossEndTests : HostTest
     {
         Play(0, pet: 0, bossTime: 60f);
         GameObject enemy = Spawn(2f);
-        Assert.Equal("PET0", Gm.pet.name);
+        Assert.Equal("PET0", Game.pet.name);
         Do("wait 10.5");
         Assert.True(enemy.GetComponent<Enemy>().die);
-        Assert.True(Vector3.Distance(Gm.pet.transform.position, Knight.transform.position + new Vector3(-0.3f, 1.8f, 0f)) < 0.1f);
+        Assert.True(Vector3.Distance(Game.pet.transform.position, Knight.transform.position + new Vector3(-0.3f, 1.8f, 0f)) < 0.1f);
 
         Do("tap ButtonSkillPET", "wait 0.7");
         Assert.Equal(36, Engine.Objects.Count(o => o.name == "SupperSkillPET0(Clone)" && o.activeSelf));
@@ -292,8 +290,8 @@ public class BossEndTests : HostTest
     {
         Play(0, pet, saved: () => SaveData.SetLevelPET(pet, level));
         Do("wait 0.1");
-        Assert.Equal(attack, Gm.pet.GetComponent<Pet>().coolDown, 3);
-        Assert.Equal(super, Gm.pet.GetComponent<Pet>().coolDownSupperSkill, 3);
+        Assert.Equal(attack, Game.pet.GetComponent<Pet>().coolDown, 3);
+        Assert.Equal(super, Game.pet.GetComponent<Pet>().coolDownSupperSkill, 3);
     }
 
     [Fact]
@@ -306,7 +304,7 @@ public class BossEndTests : HostTest
         dead.die = true;
         Do("wait 10.5");
         Assert.True(ahead.die);
-        Assert.Single(Gm.pet.GetComponent<Pet>().listSkill);
+        Assert.Single(Game.pet.GetComponent<Pet>().listSkill);
         Assert.False(behind.die || inactive.die);
     }
 
@@ -340,12 +338,12 @@ public class BossEndTests : HostTest
     {
         Play(0, pet: 3, bossTime: 60f);
         Do("tap ButtonSkillPET");
-        Assert.True(Gm.x4Coin);
+        Assert.True(Game.x4Coin);
         Do("wait 9");
-        Assert.True(Gm.countCoin > 0);
-        Assert.Equal(0, Gm.countCoin % 4);
+        Assert.True(Game.countCoin > 0);
+        Assert.Equal(0, Game.countCoin % 4);
         Do("wait 1.5");
-        Assert.False(Gm.x4Coin);
+        Assert.False(Game.x4Coin);
         Assert.False(Active("X4Coin"));
     }
 

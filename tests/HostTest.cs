@@ -22,5 +22,9 @@ public abstract class HostTest
 
     protected static bool Enabled(string button) => Obj(button).GetComponent<Collider2D>().enabled;
 
+    protected static GameManager Game => GameManager.instance;
+
+    protected static Player Knight => Game.player.GetComponent<Player>();
+
     protected static bool Logged(string part) => Engine.log.Any(l => l.Contains(part));
 }
