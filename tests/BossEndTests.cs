@@ -7,29 +7,6 @@ public class BossEndTests : HostTest
 {
     static Enemy Boss => Game.boss.GetComponent<Enemy>();
 
-    /// <summary>
-    /// Plays a map from the menu (maps up to it unlocked, as wins would have done; 0 plays endless) with a pet if
-    /// given, and shortens the first boss's time so the bar calls it within a second.
-    /// </summary>
-    static void Play(int map, int pet = -1, float bossTime = 1f, System.Action saved = null)
-    {
-        Start("Menu");
-        saved?.Invoke();
-        if (pet >= 0) SaveData.BuyPET(pet);
-        if (map == 0)
-        {
-            Do("click ButtonPlayEndLess");
-        }
-        else
-        {
-            if (SaveData.GetMapIndex() < map) SaveData.SetMapIndex(map);
-            Do("click ButtonPlay", "wait 1", "click Land#" + map);
-        }
-        for (int i = 0; i < 50 && Engine.scene != "GamePlay"; i++) Do("wait 0.1");
-        Do("wait 0.1");
-        Boss.timeLife = bossTime;
-    }
-
     /// <summary>The knight slides up to the boss and swings once.</summary>
     static void SlideAttack() => Do("hold ButtonRight 1.5", "tap ButtonAttack", "wait 0.5");
 
