@@ -182,7 +182,7 @@ namespace UnityEngine
             }
             foreach (var l in loads.ToArray())
             {
-                if (l.op != null && !l.op.allowSceneActivation) continue;
+                if (l.op != null && !l.op.allowSceneActivation) break;
                 loads.Remove(l);
                 Load(l.name, l.mode);
             }
@@ -603,7 +603,6 @@ namespace UnityEngine
                 {
                     if (!go.destroyed && go.transform.parent == null && !go.keep) DestroyNow(go);
                 }
-                loads.RemoveAll(l => l.op != null && !l.op.allowSceneActivation);
                 destroys.RemoveAll(d => d.target.destroyed);
                 contacts.Clear();
                 scene = name;

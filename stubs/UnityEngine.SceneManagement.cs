@@ -1,5 +1,6 @@
 // Stand-in for Unity's scene loading (UnityEngine.SceneManagement, AsyncOperation). Scenes are
-// built by the builders the host registers (Engine.RegisterScene); loads happen at the end of the frame.
+// built by the builders the host registers (Engine.RegisterScene); loads happen at the end of the frame, in
+// order, and a load held by allowSceneActivation = false holds the loads queued behind it.
 namespace UnityEngine
 {
     public class AsyncOperation

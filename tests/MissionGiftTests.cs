@@ -1,18 +1,10 @@
 using System;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class MissionGiftTests : HostTest
 {
     const string Target = "timeTarget123432";
-
-    /// <summary>Back to the menu, as after a game, so it reads the saved values.</summary>
-    static void ReloadMenu()
-    {
-        SceneManager.LoadScene("Menu");
-        Do("wait 1");
-    }
 
     /// <summary>Saves the gift's target on today's date, hours from now (past 23 on late clocks).</summary>
     static void SaveTarget(int hours, int days = 0)
@@ -29,7 +21,8 @@ public class MissionGiftTests : HostTest
         Start("Menu");
         Assert.False(Active("WarningClaim"));
         SaveData.SaveAchivement(3, 50);
-        ReloadMenu();
+        PlayerPrefs.Save();
+        Host.Start("Menu", false);
         Assert.True(Active("WarningClaim"));
         Do("click ButtonAchivement", "wait 0.5");
         Assert.False(Active("WarningClaim"));

@@ -43,6 +43,7 @@ public class MenuManager : MonoBehaviour
     [SerializeField] private GameObject buttonAudio;
     private bool setting;
     [SerializeField] private float speed = 1f;   
+    private AsyncOperation loadGamPlay;
 
     public delegate void OnResizeResolution();
 
@@ -99,8 +100,8 @@ public class MenuManager : MonoBehaviour
 
         SetStateButtonAds();
 
-        // GamePlay is loaded in the background but held from activating.
-        AsyncOperation loadGamPlay = SceneManager.LoadSceneAsync("GamePlay", LoadSceneMode.Additive);
+        // GamePlay is loaded in the background but held from activating until the fade ends.
+        loadGamPlay = SceneManager.LoadSceneAsync("GamePlay", LoadSceneMode.Single);
         loadGamPlay.allowSceneActivation = false;
         // Any exception from the ad or achievement checks is swallowed, and the badges keep their
         // scene state.
@@ -392,7 +393,7 @@ public class MenuManager : MonoBehaviour
             yield return null;
         }
 
-        SceneManager.LoadScene(sceneName);
+        loadGamPlay.allowSceneActivation = true;
 
         black.GetComponent<SpriteRenderer>().color = new Color(c.r, c.g, c.b, 1f);
         while (a > 0f)
