@@ -259,4 +259,19 @@ public class ShopTests : HostTest, System.IDisposable
         Assert.False(Active("BoardBonus"));
         Assert.Equal(0, PlayerPrefs.GetInt("Gems"));
     }
+
+    [Fact]
+    public void RewardVideo_EndsItsShowingWithoutACallBackAndWhenSkipped()
+    {
+        Menu();
+        RewarVideoUnity video = RewarVideoUnity.instan;
+        RewarVideoUnity.ShowVideoRewarUnityStatic();
+        Assert.False(video.showingVideo);
+
+        video.showingVideo = true;
+        // The ad service answers a skipped video.
+        typeof(RewarVideoUnity).GetMethod("HandleShowResult", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+            .Invoke(video, new object[] { UnityEngine.Advertisements.ShowResult.Skipped });
+        Assert.False(video.showingVideo);
+    }
 }

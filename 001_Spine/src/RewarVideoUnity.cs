@@ -66,7 +66,7 @@ public class RewarVideoUnity : MonoBehaviour {
 		}
 		DontDestroyOnLoad (gameObject);
 		SetTimeLoad (timeToShowNextVideo);
-		gameId = idVideoAndroid;
+		gameId = Application.platform == RuntimePlatform.IPhonePlayer ? idVideoIOS : idVideoAndroid;
 		if (string.IsNullOrEmpty(gameId))
 		{
 			Debug.LogError("Failed to initialize Unity Ads. Game ID is null or empty.");
@@ -113,16 +113,16 @@ public class RewarVideoUnity : MonoBehaviour {
 
 	private void HandleShowResult(ShowResult result)
 	{
+		if (GoogleAds.instance != null) {
+			GoogleAds.instance.isCountTime = true;
+		}
+		showingVideo = false;
 		switch (result)
 		{
 		case ShowResult.Finished:
 				SetTimeLoad (timeToShowNextVideo);
 			Debug.Log("Video completed. User rewarded credits.");
 				if (callBackVideo != null) {
-					if (GoogleAds.instance != null) {
-						GoogleAds.instance.isCountTime = true;
-					}
-					showingVideo = false;
 					callBackVideo ();
 					callBackVideo = null;
 				}
