@@ -266,6 +266,22 @@ public class OtherPartsTests : HostTest
         TakeScreenShort.Take(Color.white, 0.5f);
         Host.Wait(0f);
         Assert.True(Active("Take Photo"));
+
+        // A folder it can't write to: the failure is logged and the flash still ends.
+        Host.Wait(0.6f);
+        File.Delete(file);
+        Directory.CreateDirectory(file);
+        try
+        {
+            TakeScreenShort.Take(Color.white, 0.5f);
+            Host.Wait(0.6f);
+            Assert.True(Logged("screenShort.png") && Engine.errors.Count == 0);
+            Assert.False(Active("Take Photo"));
+        }
+        finally
+        {
+            Directory.Delete(file);
+        }
     }
 
     [Fact]

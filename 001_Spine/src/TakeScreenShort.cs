@@ -37,8 +37,16 @@ public class TakeScreenShort : MonoBehaviour
         texture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0, false);
         texture.Apply();
         byte[] bytes = texture.EncodeToPNG();
+        Destroy(texture);
         string url = Application.streamingAssetsPath + "/screenShort.png";
-        System.IO.File.WriteAllBytes(url, bytes);
+        try
+        {
+            System.IO.File.WriteAllBytes(url, bytes);
+        }
+        catch (System.Exception e)
+        {
+            Debug.LogError(e.Message);
+        }
 
         texture = new Texture2D(Screen.width, Screen.height);
         Camera cameraTake = Camera.allCameras[Camera.allCamerasCount - 1];
@@ -55,6 +63,8 @@ public class TakeScreenShort : MonoBehaviour
 
         yield return new WaitForSeconds(timeEffect);
 
+        Destroy(GetComponent<SpriteRenderer>().sprite);
+        Destroy(texture);
         Destroy(gameObject);
    
     }
