@@ -10,6 +10,7 @@ public class SkillBarrier4 : SkillEnemy
         t = Random.Range(0f, 10f);
         speedFly = Random.Range(5f, 10f);
         MyLib.LookAt(gameObject, GameManager.instance.player, 180f);
+        angle = transform.eulerAngles.z;
     }
     private void Update()
     {
