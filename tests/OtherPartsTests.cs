@@ -88,6 +88,23 @@ public class OtherPartsTests : HostTest
         Assert.Equal(limit, Obj("BoxHero").transform.localPosition.y, 3);
     }
 
+    [Theory]
+    [InlineData(6f, 2f)]
+    [InlineData(-12f, -6f)]
+    public void MapBoard_FlungPastABoundSettlesOnIt(float drag, float bound)
+    {
+        Scene(() =>
+        {
+            GameObject map = Build.Obj("ScrollMap", null, 0f, 1f, -1f);
+            Button("Land", map, 0f, 0f);
+            map.Add<ScrollMap>(("cameraControl", Cam()), ("yMax", 2f), ("yMin", -6f));
+        });
+        Do("wait 3", $"drag Land {drag} {drag}", "wait 5");
+        Vector3 board = Obj("ScrollMap").transform.position;
+        Assert.Equal(bound, board.y, 2);
+        Assert.Equal(board.y - 1f, board.x, 2);
+    }
+
     // ---- cool-down overlay ----
 
     static readonly Color Blue = new Color(0f, 0f, 1f), Red = new Color(1f, 0f, 0f, 0.5f), Blended = new Color(0.5f, 0f, 0.5f);

@@ -155,17 +155,16 @@ public class ScrollMap : MonoBehaviour
             yield return new WaitForSeconds(Time.deltaTime);
         }
 
-        // After an overshoot, the board eases back toward the start position offset by the crossed
-        // bound along the diagonal.
+        // After an overshoot, the board eases back along its diagonal to the crossed bound.
         if (transform.position.y > yMax)
         {
-            Vector3 end = new Vector3(yMax, yMax, 0f) + startPosition;
+            Vector3 end = new Vector3(yMax - startPosition.y, yMax - startPosition.y, 0f) + startPosition;
             end.z = transform.position.z;
             moveTo = StartCoroutine(MoveTo(end, 3f));
         }
         else if (transform.position.y < yMin)
         {
-            Vector3 end = new Vector3(yMin, yMin, 0f) + startPosition;
+            Vector3 end = new Vector3(yMin - startPosition.y, yMin - startPosition.y, 0f) + startPosition;
             end.z = transform.position.z;
             moveTo = StartCoroutine(MoveTo(end, 3f));
         }
