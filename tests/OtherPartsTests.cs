@@ -76,12 +76,14 @@ public class OtherPartsTests : HostTest
     }
 
     [Theory]
-    [InlineData(8f, 1f)]
-    [InlineData(-6f, -6f)]
-    public void OldShop_ScrollSpringsBackPastItsLimits(float drag, float limit)
+    [InlineData(8f, 1f, 1f)]
+    [InlineData(-6f, 1f, -6f)]
+    [InlineData(8f, 0f, 0f)]
+    public void OldShop_ScrollSpringsBackPastItsLimits(float drag, float yMax, float limit)
     {
         Scene(OldShop);
         shopOld.ShopManager.instance.OpenShop();
+        Obj("ScrollView").GetComponent<ScrollViewVertical>().yMax = yMax;
         Do("wait 0.1", $"drag ScrollArea 0 {drag}");
         Assert.NotEqual(limit, Obj("BoxHero").transform.localPosition.y, 2);
         Do("wait 2");

@@ -62,7 +62,7 @@ public class ScrollViewVertical : MonoBehaviour
         {
             Vector3 pos = scrollView.transform.localPosition;
             float l = CheckOut();
-            if (l != 0)
+            if (!float.IsNaN(l))
             {
                 // Rubber band past a limit: the overshoot shrinks as the drag grows. Example with
                 // forceLimit 20, yMax 2 and a drag target of 4: 2 + 2 / (1 + 4) = 2.4.
@@ -86,11 +86,11 @@ public class ScrollViewVertical : MonoBehaviour
         yOld = mousePosition.y;
     }
     /// <summary>
-    /// Returns 0 while in bounds, so a limit of exactly 0 cannot be told apart from being inside.
+    /// Returns the crossed limit, or NaN while in bounds.
     /// </summary>
     float CheckOut()
     {
-        float yLimit = 0;
+        float yLimit = float.NaN;
         if (scrollView.transform.localPosition.y > yMax)
         {
             yLimit = yMax;
@@ -118,7 +118,7 @@ public class ScrollViewVertical : MonoBehaviour
             scrollView.transform.Translate(direction * speed);
             // Geometric decay: friction 0.1 keeps 1/1.1 of the speed each frame.
             speed /= (1 + friction);
-            if (CheckOut() != 0)
+            if (!float.IsNaN(CheckOut()))
             {
                 // Speed is already below 1 when friction is positive, so past a limit the loop
                 // ends at the next check and the spring takes over.
@@ -140,7 +140,7 @@ public class ScrollViewVertical : MonoBehaviour
     public void MoveToLimitFlag()
     {
         float yLimit = CheckOut();
-        if (yLimit != 0)
+        if (!float.IsNaN(yLimit))
         {
             moveTo = StartCoroutine(MoveTo(yLimit));
         }
