@@ -137,7 +137,7 @@ public class OtherPartsTests : HostTest
 
     // ---- paths ----
 
-    static readonly Vector3[] Arch = { new Vector3(0f, 0f, 0.5f), new Vector3(2f, 1f, 0.5f), new Vector3(4f, 0f, 0.5f) };
+    static readonly Vector3[] Arch = { new Vector3(0f, 0f, 0.25f), new Vector3(2f, 1f, 0.25f), new Vector3(4f, 0f, 0.25f) };
 
     static RoundController Paths(bool racing, float smoot, int variants, params Vector3[][] paths)
     {
@@ -160,17 +160,19 @@ public class OtherPartsTests : HostTest
             Paths(false, 0.1f, 0, Arch);
             GameObject b = Build.Obj("Bat");
             Build.Obj("Body", b).Add<SpriteRenderer>();
-            bat = b.Add<ObjMove>(("speedRotate", 8f));
+            bat = b.Add<ObjMove>(("speedRotate", 8f), ("alPhaByScale", true));
         });
         bat.Move(0, 1f, 0, false);
         Host.Wait(6f);
         Assert.Equal(Arch[2], bat.transform.position);
-        Assert.Equal(new Vector3(0.5f, 0.5f, 0.5f), bat.transform.localScale);
-        Assert.Equal(new Color(1f, 1f, 1f, 3f), Obj("Body").GetComponent<SpriteRenderer>().color);
+        Assert.Equal(new Vector3(0.25f, 0.25f, 0.25f), bat.transform.localScale);
+        Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1.5f), Obj("Body").GetComponent<SpriteRenderer>().color);
+        bat.alPhaByScale = false;
         bat.SetSpeed(2f);
-        Host.Wait(0.5f);
+        Host.Wait(0.8f);
         float x = bat.transform.position.x;
         Assert.True(x < 2f);
+        Assert.Equal(new Color(1f, 1f, 1f, 3f), Obj("Body").GetComponent<SpriteRenderer>().color);
         bat.SetSpeed(0f);
         Host.Wait(0.5f);
         Assert.Equal(x, bat.transform.position.x);

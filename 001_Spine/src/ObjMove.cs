@@ -55,7 +55,7 @@ public class ObjMove : MonoBehaviour
         {
             StopCoroutine(moveByLis_Cor);
         }
-        
+        speedOld = 0;
     }
 
     /// <summary>
@@ -109,10 +109,10 @@ public class ObjMove : MonoBehaviour
             transform.localScale = scale * transform.position.z;
 
             float a = transform.position.z * 2;
-            Color color = new Color(a, a, a, a * 3);
            
             if (!alPhaByScale)
                 a = 1;
+            Color color = new Color(a, a, a, a * 3);
             ChangeColor(transform.GetChild(0).gameObject, color);
 
             transform.rotation = Quaternion.Slerp(transform.rotation, Quaternion.Euler(0, 0, rotateZ_lis[i]), Time.deltaTime * speedRotate);
