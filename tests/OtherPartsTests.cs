@@ -133,6 +133,7 @@ public class OtherPartsTests : HostTest
         effect.progress = 1f;
         Host.Wait(0f);
         Assert.Equal(Blended, Shown(effect).GetPixel(1, 3));
+        Assert.True(shown == null);
     }
 
     // ---- paths ----

@@ -47,6 +47,7 @@ public partial class CoolDownEffect : MonoBehaviour{
 		// The texture is rebuilt only when progress has changed.
 		if (oldProg != progress )
 		{	
+		Destroy(progTex);
 		progTex = ProgressUpdate(progress, color);
 			oldProg = progress;
 		}
