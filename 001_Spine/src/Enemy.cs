@@ -294,7 +294,7 @@ public class Enemy : MonoBehaviour, Charactor
             int count = UnityEngine.Random.Range(countCoinOnDie, countCoinOnDie + 4);
             for (int i = 0; i < count; i++)
             {
-                int px = UnityEngine.Random.Range(-1, 1);
+                int px = UnityEngine.Random.Range(-1, 2);
                 Vector3 ps = position;
                 ps.x += px;
 

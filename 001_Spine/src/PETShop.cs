@@ -77,7 +77,7 @@ public class PETShop : MonoBehaviour {
 	}
 
 	public void Disappear(){
-	  skeletonAnimation.AnimationState.SetAnimation(0,stateIdle,true);
+	  skeletonAnimation.AnimationState.SetAnimation(0,stateDisappear,true);
 	}
 	 
 }

@@ -42,8 +42,10 @@ public class PhysicProperties : MonoBehaviour {
 			float x = x0+v0*t*cosAngle;
 			float y = y0+v0*t*sinAngle - 9.8f*gravityScale*t*t/2;
 			transform.position = new Vector3 (x, y, transform.position.z);
-			velocity.x = (x - xOld) / t;
-			velocity.y = (y - yOld) / t;
+			if (t > 0) {
+				velocity.x = (x - xOld) / t;
+				velocity.y = (y - yOld) / t;
+			}
 			xOld = x;
 			yOld = y;
 			t += timeScale*Time.deltaTime;

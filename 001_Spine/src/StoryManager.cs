@@ -39,6 +39,10 @@ public class StoryManager : MonoBehaviour
     private IEnumerator ChangeScene(float timeDelay)
     {
         yield return new WaitForSeconds(timeDelay);
+        // A skip during the wait has already started its own fade.
+        if (timeDelay > 0f && changeScene)
+            yield break;
+        changeScene = true;
         float a = 0f;
         // Alpha rises by 0.04 per frame, about 25 frames to full black.
         while (a < 1)

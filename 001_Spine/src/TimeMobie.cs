@@ -19,6 +19,7 @@ public class TimeMobie
     /// </summary>
     public TimeMobie(string type, int y, int mo, int d, int h, int mi, int s)
     {
+        this.type = type;
         year = y; month = mo; date = d; hour = h; minute = mi; second = s;
 
         PlayerPrefs.SetInt("year" + type, y);
@@ -33,6 +34,7 @@ public class TimeMobie
     /// </summary>
     public TimeMobie(string type)
     {
+        this.type = type;
         year = PlayerPrefs.GetInt("year" + type);
         month = PlayerPrefs.GetInt("month" + type);
         date = PlayerPrefs.GetInt("date" + type);
@@ -45,11 +47,12 @@ public class TimeMobie
     /// </summary>
     public TimeMobie()
     {
-        year = DateTime.Now.Year;
-        month = DateTime.Now.Month;
-        date = DateTime.Now.Day;
-        hour = DateTime.Now.Hour;
-        minute = DateTime.Now.Minute;
-        second = DateTime.Now.Second;
+        DateTime now = DateTime.Now;
+        year = now.Year;
+        month = now.Month;
+        date = now.Day;
+        hour = now.Hour;
+        minute = now.Minute;
+        second = now.Second;
     }
 }
