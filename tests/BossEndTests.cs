@@ -98,12 +98,13 @@ public class BossEndTests : HostTest
     {
         Play(0);
         float speed = Game.speedDefault;
-        Do("wait 4.5");
+        Do("tap ButtonSupper", "wait 9");
         Knight.Hit(200);
         KillBoss();
         Assert.Equal("Boss2", Game.boss.name);
         Assert.Equal(2, GameManager.mapIndex);
         Assert.True(Game.speedDefault > speed);
+        Assert.Equal(Game.speedDefault, Game.speedRun);
         Assert.Equal("450/450", Text("TextBlood"));
         Assert.False(Game.gameOver);
 

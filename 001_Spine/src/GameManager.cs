@@ -709,6 +709,8 @@ public class GameManager : MonoBehaviour {
             {
                 randomTime = Random.Range(4,18);
             }
+            // No wait is timed while the run stands still (speed 0 from a death until the reborn).
+            yield return new WaitUntil(() => speedRun > 0);
             yield return new WaitForSeconds(randomTime * speedDefault/speedRun);
             SpawnCoin();
         }
@@ -718,6 +720,7 @@ public class GameManager : MonoBehaviour {
         while (true)
         {
             float randomTime = 10;
+            yield return new WaitUntil(() => speedRun > 0);
             randomTime = Random.Range(10, 16)*speedDefault/speedRun;
             
             yield return new WaitForSeconds(randomTime);
@@ -1157,7 +1160,7 @@ public class GameManager : MonoBehaviour {
         {
             countKillBoss++;
             mapIndex++;
-            if(speedRun == speedDefault)
+            if(speedRun <= speedDefault)
             {
                 speedDefault += mapIndex / 12f;
                 speedRun = speedDefault;
