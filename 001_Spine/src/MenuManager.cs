@@ -357,7 +357,7 @@ public class MenuManager : MonoBehaviour
     {
         menuSkeleton.loop = false;
         menuSkeleton.AnimationName = "click play";
-        StartCoroutine(ChangeScene("GamePlay"));
+        StartCoroutine(ChangeScene());
     }
 
     private void ChooseMap()
@@ -374,7 +374,7 @@ public class MenuManager : MonoBehaviour
     }
 
     // Change Scene
-    IEnumerator ChangeScene(string sceneName)
+    IEnumerator ChangeScene()
     {
         float a = 0f;
         Color c = black.GetComponent<SpriteRenderer>().color;
