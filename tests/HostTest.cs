@@ -9,6 +9,13 @@ public abstract class HostTest
 {
     protected static void Start(string scene) => Host.Start(scene);
 
+    /// <summary>Starts the scene again over what was saved, as after the app is closed and opened.</summary>
+    protected static void Restart(string scene)
+    {
+        PlayerPrefs.Save();
+        Host.Start(scene, false);
+    }
+
     protected static void Do(params string[] commands)
     {
         foreach (string c in commands) Host.Run(c);

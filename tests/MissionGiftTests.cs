@@ -21,8 +21,7 @@ public class MissionGiftTests : HostTest
         Start("Menu");
         Assert.False(Active("WarningClaim"));
         SaveData.SaveAchivement(3, 50);
-        PlayerPrefs.Save();
-        Host.Start("Menu", false);
+        Restart("Menu");
         Assert.True(Active("WarningClaim"));
         Do("click ButtonAchivement", "wait 0.5");
         Assert.False(Active("WarningClaim"));

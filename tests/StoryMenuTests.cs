@@ -101,8 +101,7 @@ public class StoryMenuTests : HostTest
         Assert.False(Active("ButtonNoAds") || Active("ButtonRestoreNoAds") || Active("WarningNoAds"));
         Assert.True(SaveData.IsNoAds());
 
-        PlayerPrefs.Save();
-        Host.Start("Menu", false);
+        Restart("Menu");
         Assert.False(Active("ButtonNoAds") || Active("ButtonRestoreNoAds") || Active("WarningNoAds"));
     }
 
@@ -161,8 +160,7 @@ public class StoryMenuTests : HostTest
         Do("click " + button);
         Assert.Equal(0f, PlayerPrefs.GetFloat(key, 1f));
 
-        PlayerPrefs.Save();
-        Host.Start("Menu", false);
+        Restart("Menu");
         Assert.NotNull(Obj(button + "/Off"));
         Do("click " + button);
         Assert.Equal(1f, PlayerPrefs.GetFloat(key, 0f));
