@@ -191,8 +191,8 @@ public class DrawPath : MonoBehaviour
     private Vector3 Interp(Vector3[] pts, float t)
     {
         int numSections = pts.Length - 3;
-        int currPt = Mathf.Min(Mathf.FloorToInt(t * (float)numSections), numSections - 1);
-        float u = t * (float)numSections - (float)currPt;
+        int currPt = Mathf.Min(Mathf.FloorToInt(t * numSections), numSections - 1);
+        float u = t * numSections - currPt;
 
         Vector3 a = pts[currPt];
         Vector3 b = pts[currPt + 1];

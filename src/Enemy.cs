@@ -278,7 +278,7 @@ public class Enemy : MonoBehaviour, Charactor
         int random = UnityEngine.Random.Range(0, 100);
         if (random < ratio)
         {
-            GameObject _gems = (GameObject)Instantiate(gems, position, Quaternion.identity); _gems.name = gems.name;
+            GameObject _gems = Instantiate(gems, position, Quaternion.identity); _gems.name = gems.name;
             float fx = UnityEngine.Random.Range(200, 400);
             float fy = UnityEngine.Random.Range(100, 200);
             _gems.GetComponent<Rigidbody2D>().AddForce(new Vector2(fx, fy));

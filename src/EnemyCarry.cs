@@ -14,7 +14,7 @@ public class EnemyCarry : MonoBehaviour
 
     void Attack()
     {
-        GameObject _bullet = (GameObject)Instantiate(bullet, positionWeapon.position, Quaternion.identity);
+        GameObject _bullet = Instantiate(bullet, positionWeapon.position, Quaternion.identity);
         _bullet.transform.SetParent(transform);
         _bullet.GetComponent<SkillEnemy>().SetProperties(enemy);
         gameObject.SendMessage("OnParentSkill", _bullet, SendMessageOptions.DontRequireReceiver);

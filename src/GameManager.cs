@@ -166,13 +166,13 @@ public class GameManager : MonoBehaviour {
     {
         int indexCharactor = SaveData.GetIndexCharactorUse();
         GameObject charactor = Resources.Load("Charactor/Player" + indexCharactor) as GameObject;
-        player = Instantiate(charactor, new Vector3(-3,3,0), Quaternion.identity) as GameObject;
+        player = Instantiate(charactor, new Vector3(-3,3,0), Quaternion.identity);
         player.name = charactor.name;
         int indexPET = SaveData.GetIndexPETUse();
         if (InfoPET.IsBought(indexPET) && indexPET >= 0)
         {
             GameObject PET = Resources.Load("PET/PET" + indexPET) as GameObject;
-            pet = Instantiate(PET, new Vector3(-3, 3, 0), Quaternion.identity) as GameObject;
+            pet = Instantiate(PET, new Vector3(-3, 3, 0), Quaternion.identity);
             pet.name = PET.name;
             buttonSkillPET.gameObject.SetActive(true);
 
@@ -998,7 +998,7 @@ public class GameManager : MonoBehaviour {
     void SpawnBlood(Vector3 position)
     {
         GameObject bloodOriginal = Resources.Load<GameObject>("Items/BloodAdd");
-        GameObject blood = Instantiate(bloodOriginal, position + new Vector3(0, 1, 0), Quaternion.identity) as GameObject;
+        GameObject blood = Instantiate(bloodOriginal, position + new Vector3(0, 1, 0), Quaternion.identity);
         blood.name = bloodOriginal.name;
         blood.transform.SetParent(parentRoad.transform);
     }
@@ -1006,7 +1006,7 @@ public class GameManager : MonoBehaviour {
     void SpawnMagnet(Vector3 position)
     {
         GameObject magnetOriginal = Resources.Load<GameObject>("Items/Magnet");
-        GameObject magnet = Instantiate(magnetOriginal, position + new Vector3(0, 1, 0), Quaternion.identity) as GameObject;
+        GameObject magnet = Instantiate(magnetOriginal, position + new Vector3(0, 1, 0), Quaternion.identity);
         magnet.name = magnetOriginal.name;
         magnet.transform.SetParent(parentRoad.transform);
     }
@@ -1026,7 +1026,7 @@ public class GameManager : MonoBehaviour {
             index = Random.Range(0, coinOnRoad.Length - 1);
         }
         oldIndexCoin = index;
-        GameObject coin = Instantiate(coinOnRoad[index], position + new Vector3(0, 1, 0), Quaternion.identity) as GameObject;
+        GameObject coin = Instantiate(coinOnRoad[index], position + new Vector3(0, 1, 0), Quaternion.identity);
         coin.name = coinOnRoad[index].name;
         coin.transform.SetParent(parentRoad.transform);
     }

@@ -237,10 +237,10 @@ public partial class Gift : MonoBehaviour
     TimeMobie CovertSecondToTM(int s)
     {
         // Splits 9015 back into 2 h, 30 m, 15 s and saves the result under the remaining-time key.
-        int hour = (int)(s / 3600);
+        int hour = s / 3600;
         s = s % 3600;
-        int minute = (int)(s / 60);
-        int second = (int)(s % 60);
+        int minute = s / 60;
+        int second = s % 60;
         return new TimeMobie(str_idTimeRemain, DateTime.Now.Year, DateTime.Now.Month, DateTime.Now.Day, hour, minute, second);
     }
 }

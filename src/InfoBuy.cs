@@ -21,7 +21,7 @@ public class InfoBuy : MonoBehaviour
             {
                 // Gem prices are stored in cents, e.g. 199 shows "$1.99". Free entries show no
                 // price.
-                transform.GetChild(0).GetComponent<TextMeshPro>().text = "$" + (cost * 1.0f / 100f).ToString();
+                transform.GetChild(0).GetComponent<TextMeshPro>().text = "$" + (cost / 100f).ToString();
             }
         }
 

@@ -84,11 +84,11 @@ public class MenuManager : MonoBehaviour
         AudioManager.ChangeAudioBackgroundStatic("AudioMenu");
 
         OnButton onButton = OnButton.CreateButtonControl();
-        onButton.onUpOver += new OnButton.ClickOn(OnUpOver);
-        onButton.onClick += new OnButton.ClickOn(OnClick);
-        onButton.onDown += new OnButton.ClickOn(OnDown);
-        onButton.onExit += new OnButton.ClickOn(OnTurnOff);
-        onButton.onUp += new OnButton.ClickOn(OnTurnOff);
+        onButton.onUpOver += OnUpOver;
+        onButton.onClick += OnClick;
+        onButton.onDown += OnDown;
+        onButton.onExit += OnTurnOff;
+        onButton.onUp += OnTurnOff;
         onButton.settingButton.radius = 1f;
         onButton.settingButton.timeClick = 5f;
 

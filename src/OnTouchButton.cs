@@ -31,7 +31,7 @@ public class OnTouchButton : MonoBehaviour {
 			{
 				Touch touch = Input.GetTouch(i);	
 				Ray ray = cameraControl.ScreenPointToRay(touch.position);
-				RaycastHit2D hit2 = Physics2D.Raycast(ray.origin,ray.direction,Mathf.Infinity,(int)layerMask);
+				RaycastHit2D hit2 = Physics2D.Raycast(ray.origin,ray.direction,Mathf.Infinity,layerMask);
 				if(hit2.collider!=null)
 				{
 					GameObject button = hit2.collider.gameObject;	

@@ -80,7 +80,7 @@ public class RoundController : MonoBehaviour
         if (gameObject.transform.childCount > 0)
         {
             GameObject gao = gameObject.transform.GetChild(0).gameObject;                       // lay game object dau tien
-            GameObject a = Instantiate(gao, gao.transform.position, transform.rotation) as GameObject;
+            GameObject a = Instantiate(gao, gao.transform.position, transform.rotation);
             a.transform.SetParent(transform);
 
             // tao  cong random
