@@ -205,7 +205,7 @@ public class SaveData : MonoBehaviour
 
            
         }
-        InfoSkillCharactor info = new InfoSkillCharactor(coin, coolDown, timeSkillAttack, 20);        
+        InfoSkillCharactor info = new InfoSkillCharactor(coin, coolDown, timeSkillAttack, maxLevel);        
 
         return info;
     }
@@ -254,7 +254,7 @@ public class SaveData : MonoBehaviour
 
            
         }
-        InfoSkillCharactor info = new InfoSkillCharactor(coin, coolDown, timeSkillAttack, 20);
+        InfoSkillCharactor info = new InfoSkillCharactor(coin, coolDown, timeSkillAttack, maxLevel);
 
         return info;
     }
@@ -327,7 +327,7 @@ public class SaveData : MonoBehaviour
             }
            
         }
-        InfoCoolDownAttack info = new InfoCoolDownAttack(coin, coolDown, 20);
+        InfoCoolDownAttack info = new InfoCoolDownAttack(coin, coolDown, maxLevel);
 
         return info;
     }
@@ -375,7 +375,7 @@ public class SaveData : MonoBehaviour
 
         }
 
-        InfoHealthy info = new InfoHealthy(coin, healty, 20);
+        InfoHealthy info = new InfoHealthy(coin, healty, maxLevel);
 
         return info;
     }
