@@ -63,7 +63,6 @@ public class DrawPath : MonoBehaviour
     private Vector3[] ChildsToPosArray()       // tu diem truoc phai move den sau
     {
         List<Vector3> pts = new List<Vector3>();
-        pts.Clear();
         if (transform.childCount < 2)                           // neu khac child thi gen 2 diem cho di chuyen
         {
             GameObject pointH = new GameObject("Point1");
@@ -160,13 +159,11 @@ public class DrawPath : MonoBehaviour
     /// <returns></returns>
     private Vector3[] PathControlPointGenerator(Vector3[] path)
     {
-        Vector3[] suppliedPath = path;
-
         //Create and store path points:
         Vector3[] vector3S;
         int offset = 2;
-        vector3S = new Vector3[suppliedPath.Length + offset];
-        System.Array.Copy(suppliedPath, 0, vector3S, 1, suppliedPath.Length);
+        vector3S = new Vector3[path.Length + offset];
+        System.Array.Copy(path, 0, vector3S, 1, path.Length);
 
         //populate start and end control points:
         vector3S[0] = vector3S[1] + (vector3S[1] - vector3S[2]);

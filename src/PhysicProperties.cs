@@ -22,11 +22,9 @@ public class PhysicProperties : MonoBehaviour {
 
 	IEnumerator AddForceObject(Vector3 forceDirection)
 	{
-		float x0 = 0;
-		float y0 = 0;
+		float x0 = transform.position.x;
+		float y0 = transform.position.y;
 		float t = 0;
-		x0 = transform.position.x;
-		y0 = transform.position.y;
 		float force = Vector3.SqrMagnitude (forceDirection);
 		float angle = Vector3.Angle (forceDirection, Vector3.right);
 		if(forceDirection.y<0)

@@ -633,8 +633,7 @@ public class Player : MonoBehaviour, Charactor
             {
                 if (stateAnimation != "Run" && !isDie)
                 {
-                    GameObject roadC = col.gameObject;
-                    OnLand(roadC);
+                    OnLand(col.gameObject);
                 }
                 if (!slide)
                 {

@@ -140,9 +140,7 @@ public class SaveData : MonoBehaviour
 
     public static int GetIndexCharactorUse()
     {
-        int indexCharactor = PlayerPrefs.GetInt("CharactorIndex");
-
-        return indexCharactor;
+        return PlayerPrefs.GetInt("CharactorIndex");
 
     }
 
@@ -205,9 +203,7 @@ public class SaveData : MonoBehaviour
 
            
         }
-        InfoSkillCharactor info = new InfoSkillCharactor(coin, coolDown, timeSkillAttack, maxLevel);        
-
-        return info;
+        return new InfoSkillCharactor(coin, coolDown, timeSkillAttack, maxLevel);
     }
 
     public static InfoSkillCharactor GetInfoSkill1(int indexCharactor)
@@ -254,9 +250,7 @@ public class SaveData : MonoBehaviour
 
            
         }
-        InfoSkillCharactor info = new InfoSkillCharactor(coin, coolDown, timeSkillAttack, maxLevel);
-
-        return info;
+        return new InfoSkillCharactor(coin, coolDown, timeSkillAttack, maxLevel);
     }
 
     public static InfoSkillCharactor GetInfoSkill2(int indexCharactor)
@@ -278,9 +272,7 @@ public class SaveData : MonoBehaviour
             coin = arrCoin[indexCharactor, level];
             coolDown = arrCoolDown[indexCharactor, level];
         }
-        InfoSkillCharactor info = new InfoSkillCharactor(coin, coolDown, timeSkillAttack, maxLevel);
-
-        return info;
+        return new InfoSkillCharactor(coin, coolDown, timeSkillAttack, maxLevel);
     }
 
     public static InfoSkillCharactor GetInfoSkill3(int indexCharactor)
@@ -327,9 +319,7 @@ public class SaveData : MonoBehaviour
             }
            
         }
-        InfoCoolDownAttack info = new InfoCoolDownAttack(coin, coolDown, maxLevel);
-
-        return info;
+        return new InfoCoolDownAttack(coin, coolDown, maxLevel);
     }
 
     public static InfoCoolDownAttack GetInfoTimeCoolDownAttack(int indexCharactor)
@@ -375,9 +365,7 @@ public class SaveData : MonoBehaviour
 
         }
 
-        InfoHealthy info = new InfoHealthy(coin, healty, maxLevel);
-
-        return info;
+        return new InfoHealthy(coin, healty, maxLevel);
     }
 
     public static InfoHealthy GetInfoHealthy(int indexCharactor)
@@ -435,9 +423,7 @@ public class SaveData : MonoBehaviour
 
     public static int GetIndexPETUse()
     {
-        int PETIndex = PlayerPrefs.GetInt("PETIndex");
-
-        return PETIndex;
+        return PlayerPrefs.GetInt("PETIndex");
 
     }
 

@@ -79,9 +79,7 @@ public class ScrollViewVertical : MonoBehaviour
             push = false;
             // The release velocity is the last frame's pointer delta, so yOld must be updated only
             // after this check.
-            float lim = mousePosition.y - yOld;
-            Vector3 yVactor = new Vector3(0, lim, 0);
-            moveAdd = StartCoroutine(MoveAdd(yVactor));
+            moveAdd = StartCoroutine(MoveAdd(new Vector3(0, mousePosition.y - yOld, 0)));
         }
         yOld = mousePosition.y;
     }

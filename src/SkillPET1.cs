@@ -9,15 +9,12 @@ public class SkillPET1 : MonoBehaviour, SkillPET
     public void AttackEnemy(GameObject enemy)
     {
         AudioManager.PlayStatic("LaserPET1");
-        Vector3 enemyPosition = enemy.transform.position;
-        enemyPosition.z = transform.position.z;
         Action(enemy);
     }
 
     private void Action(GameObject enemy)
     {
-        GameObject effect = null;
-        effect = MyLib.PullingObject(listEffect, effectDestroyEnemy);
+        GameObject effect = MyLib.PullingObject(listEffect, effectDestroyEnemy);
         GetComponent<EffectController>().SetActive(false, 0.1f);
         if (enemy != null && !enemy.GetComponent<Enemy>().die && enemy.GetComponent<Enemy>().active)
         {
