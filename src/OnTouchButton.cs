@@ -31,10 +31,10 @@ public class OnTouchButton : MonoBehaviour {
 			{
 				Touch touch = Input.GetTouch(i);	
 				Ray ray = cameraControl.ScreenPointToRay(touch.position);
-				RaycastHit2D hit2 = Physics2D.Raycast(ray.origin,ray.direction,Mathf.Infinity,layerMask);
-				if(hit2.collider!=null)
+				RaycastHit2D hit = Physics2D.Raycast(ray.origin,ray.direction,Mathf.Infinity,layerMask);
+				if(hit.collider!=null)
 				{
-					GameObject button = hit2.collider.gameObject;	
+					GameObject button = hit.collider.gameObject;	
 					if(!listButton.Contains(button))
 					{
 						listButton.Add(button);

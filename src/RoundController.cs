@@ -79,16 +79,16 @@ public class RoundController : MonoBehaviour
     {
         if (gameObject.transform.childCount > 0)
         {
-            GameObject gao = gameObject.transform.GetChild(0).gameObject;                       // lay game object dau tien
-            GameObject a = Instantiate(gao, gao.transform.position, transform.rotation);
-            a.transform.SetParent(transform);
+            GameObject firstRoad = gameObject.transform.GetChild(0).gameObject;                       // lay game object dau tien
+            GameObject road = Instantiate(firstRoad, firstRoad.transform.position, transform.rotation);
+            road.transform.SetParent(transform);
 
             // tao  cong random
-            for (int i = 0; i < a.transform.childCount; i++)
+            for (int i = 0; i < road.transform.childCount; i++)
             {
-                Vector3 pos = a.transform.GetChild(i).position;
+                Vector3 pos = road.transform.GetChild(i).position;
                 pos = new Vector3(pos.x + Random.Range(-epsilon, epsilon), pos.y + Random.Range(-epsilon, epsilon), pos.z);
-                a.transform.GetChild(i).position = pos;
+                road.transform.GetChild(i).position = pos;
             }
         }
         else

@@ -61,12 +61,12 @@ public class ScrollViewVertical : MonoBehaviour
         if (Input.GetMouseButton(0) && push)
         {
             Vector3 pos = scrollView.transform.localPosition;
-            float l = CheckOut();
-            if (!float.IsNaN(l))
+            float yLimit = CheckOut();
+            if (!float.IsNaN(yLimit))
             {
                 // Rubber band past a limit: the overshoot shrinks as the drag grows. Example with
                 // forceLimit 20, yMax 2 and a drag target of 4: 2 + 2 / (1 + 4) = 2.4.
-                pos.y = l + (mousePosition.y - yOffset - l) / (1 + Mathf.Abs(mousePosition.y - yOffset) * forceLimit / 20);
+                pos.y = yLimit + (mousePosition.y - yOffset - yLimit) / (1 + Mathf.Abs(mousePosition.y - yOffset) * forceLimit / 20);
             }
             else
             {

@@ -21,12 +21,12 @@ public class SkillEnemy7 : SkillEnemy {
             StopCoroutine(moveArrow);
         }
     }
-    public void MoveArrow(GameObject root, float angle, float speed, float timeScale, float m)
+    public void MoveArrow(GameObject root, float angle, float speed, float timeScale, float gravityScale)
     {
-        moveArrow = StartCoroutine(Move(root, angle, speed, timeScale, m));
+        moveArrow = StartCoroutine(Move(root, angle, speed, timeScale, gravityScale));
     }
 
-    private IEnumerator Move(GameObject root, float angle, float speed, float timeScale, float m)
+    private IEnumerator Move(GameObject root, float angle, float speed, float timeScale, float gravityScale)
     {
         angle = angle * Mathf.PI / 180;
         float t = 0;
@@ -39,7 +39,7 @@ public class SkillEnemy7 : SkillEnemy {
         while (gameObject != null)
         {
             var x = x0 + speed * cos * t;
-            var y = y0 + speed * sin * t - 9.8f * m * t * t / 2;
+            var y = y0 + speed * sin * t - 9.8f * gravityScale * t * t / 2;
             Vector2 directionRotation = new Vector2(x, y) - new Vector2(xOld, yOld);
             float angleRotation = Vector2.Angle(directionRotation, Vector2.right);
             if (y < yOld)
