@@ -33,7 +33,7 @@ public class SkillEnemy7 : SkillEnemy {
         var x0 = root.transform.position.x;
         var y0 = root.transform.position.y;
         float xOld = x0;
-        float yOld = x0;
+        float yOld = y0;
         float cos = Mathf.Cos(angle);
         float sin = Mathf.Sin(angle);
         while (gameObject != null)
