@@ -72,7 +72,7 @@ public class DrawPath : MonoBehaviour
         }
         for (int i = 0; i < transform.childCount; i++)
         {
-            pts.Add(transform.GetChild(i).transform.position);                   // vi tri child
+            pts.Add(transform.GetChild(i).position);                   // vi tri child
         }
         return pts.ToArray();
     }

@@ -21,7 +21,7 @@ public class EnemyNomal : Enemy
         if (skillEnemy != null)
         {
 
-            skillEnemy.GetComponent<SkillEnemy>().SetProperties(GetComponent<Enemy>());
+            skillEnemy.SetProperties(GetComponent<Enemy>());
         }
     }
 

@@ -75,7 +75,7 @@ public class Player : MonoBehaviour, Charactor
         }
     }
 
-    private System.Collections.IEnumerator SmoothSpeed(float speedTarget)
+    private IEnumerator SmoothSpeed(float speedTarget)
     {
         while (GameManager.instance.speedRun >= speedTarget)
         {
@@ -229,7 +229,7 @@ public class Player : MonoBehaviour, Charactor
             }
             if (colG != null)
             {
-                colG.gameObject.GetComponent<Charactor>().Hit(1);
+                colG.GetComponent<Charactor>().Hit(1);
             }
         }
         isArmor = false;

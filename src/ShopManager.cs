@@ -93,7 +93,7 @@ public class ShopManager : MonoBehaviour
 
     public void TurnShop(bool on)
     {
-        shop.gameObject.SetActive(on);
+        shop.SetActive(on);
     }
 
     private void OnUpOver(GameObject button)

@@ -52,8 +52,8 @@ public class TakeScreenShort : MonoBehaviour
         Camera cameraTake = Camera.allCameras[Camera.allCamerasCount - 1];
 
         float pixelPerunit = texture.height / (2.0f * cameraTake.orthographicSize);
-        gameObject.AddComponent<SpriteRenderer>().sprite = Sprite.Create(texture, new UnityEngine.Rect(0f, 0f, texture.width, texture.height),
-                                                             new UnityEngine.Vector2(0.5f, 0.5f), pixelPerunit);
+        gameObject.AddComponent<SpriteRenderer>().sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height),
+                                                             new Vector2(0.5f, 0.5f), pixelPerunit);
         GetComponent<SpriteRenderer>().sortingOrder = 100;
         GetComponent<SpriteRenderer>().color = colorEffect;
 
