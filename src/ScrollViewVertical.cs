@@ -103,7 +103,7 @@ public class ScrollViewVertical : MonoBehaviour
     {
         Bounds bound = boxColider.bounds;
         // Strict comparisons, so a press exactly on the collider's edge starts no drag.
-        return (mousePosition.y < bound.max.y && mousePosition.y > bound.min.y && mousePosition.x > bound.min.x && mousePosition.x < bound.max.x) ? true : false;
+        return mousePosition.y < bound.max.y && mousePosition.y > bound.min.y && mousePosition.x > bound.min.x && mousePosition.x < bound.max.x;
     }
 
     IEnumerator MoveAdd(Vector3 direction)
