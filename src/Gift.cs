@@ -6,7 +6,7 @@ using System;
 /// </summary>
 public partial class Gift : MonoBehaviour
 {
-    public static Gift instan;
+    public static Gift instance;
     [SerializeField] bool isTest = false;
     [SerializeField] GameObject objNote;
     [SerializeField] TextMesh tex_Time;
@@ -24,33 +24,33 @@ public partial class Gift : MonoBehaviour
     /// </summary>
     public static void DisplayTextTimeRemainStatic()
     {
-        if (instan != null)
+        if (instance != null)
         {
-            instan.DisplayTexTimeRemain();
+            instance.DisplayTexTimeRemain();
         }
     }
 
     public static void DegreeTimeWaitStatic(int _hourDegree = -9999)
     {
-        if (instan != null)
+        if (instance != null)
         {
-            instan.DegreaseTimeWait(_hourDegree);
+            instance.DegreaseTimeWait(_hourDegree);
         }
     }
 
     public static void NextTimeTargetStatic(int _hourNextTarget = -9999)
     {
-        if (instan != null)
+        if (instance != null)
         {
-            instan.NextTimeTarget(_hourNextTarget);
+            instance.NextTimeTarget(_hourNextTarget);
         }
     }
     
     public static TimeMobie GetTimeRemainStatic()
     {
-        if (instan != null)
+        if (instance != null)
         {
-            return instan.GetTimeRemain();
+            return instance.GetTimeRemain();
         }
         return null;
     }
@@ -67,9 +67,9 @@ public partial class Gift : MonoBehaviour
     void Awake()
     {
         // Only the first Gift to wake becomes the shared instance.
-        if (instan == null)
+        if (instance == null)
         {
-            instan = this;
+            instance = this;
         }
         Debug.Log("Time hien tai: " + DateTime.Now);
     }

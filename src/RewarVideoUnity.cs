@@ -5,7 +5,7 @@ public class RewarVideoUnity : MonoBehaviour {
 	/// <summary>
 	/// Show video REWARDED
 	/// </summary>
-	public static RewarVideoUnity instan;
+	public static RewarVideoUnity instance;
 	/// <summary>
 	/// Id video
 	/// </summary>
@@ -31,9 +31,9 @@ public class RewarVideoUnity : MonoBehaviour {
 	/// <returns><c>true</c>, if load video unity static was ised, <c>false</c> otherwise.</returns>
 	public static bool IsLoadVideoUnityStatic()
 	{
-		if(instan!=null)
+		if(instance!=null)
 		{
-			return instan.IsLoadVideoUnity();
+			return instance.IsLoadVideoUnity();
 		}
 		else
 		{
@@ -44,9 +44,9 @@ public class RewarVideoUnity : MonoBehaviour {
 
 	public static void ShowVideoRewarUnityStatic(System.Action callBack = null)
 	{
-		if(instan!=null)
+		if(instance!=null)
 		{
-			instan.ShowVideoUnity(callBack);
+			instance.ShowVideoUnity(callBack);
 		}
 		else
 		{
@@ -61,8 +61,8 @@ public class RewarVideoUnity : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		if (instan == null) {
-			instan = this;
+		if (instance == null) {
+			instance = this;
 		}
 		DontDestroyOnLoad (gameObject);
 		SetTimeLoad (timeToShowNextVideo);

@@ -149,7 +149,7 @@ public class MissionGiftTests : HostTest
     public void VideoTakesTwoHoursOffOnlyPastTwoHoursLeft(int hoursLeft, bool videoReady, bool cut)
     {
         Start("Menu");
-        if (!videoReady) RewarVideoUnity.instan = null;
+        if (!videoReady) RewarVideoUnity.instance = null;
         SaveTarget(hoursLeft);
         Do("click ButtonGift", "wait 0.2");
         double before = Hours(Text("TextTime"));

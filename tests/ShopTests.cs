@@ -253,7 +253,7 @@ public class ShopTests : HostTest, System.IDisposable
     public void NoFreeGemsWithoutALoadedVideo()
     {
         Menu();
-        Build.Set(RewarVideoUnity.instan, ("timeLoadVideo", 1000f));
+        Build.Set(RewarVideoUnity.instance, ("timeLoadVideo", 1000f));
         Do("click ButtonShop", "wait 0.5", "click TagGems", "click FreeGems", "wait 0.2");
         Assert.True(Active("MaskButtonFree"));
         Assert.False(Active("BoardBonus"));
@@ -264,7 +264,7 @@ public class ShopTests : HostTest, System.IDisposable
     public void RewardVideo_EndsItsShowingWithoutACallBackAndWhenSkipped()
     {
         Menu();
-        RewarVideoUnity video = RewarVideoUnity.instan;
+        RewarVideoUnity video = RewarVideoUnity.instance;
         RewarVideoUnity.ShowVideoRewarUnityStatic();
         Assert.False(video.showingVideo);
 
